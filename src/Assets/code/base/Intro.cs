@@ -1,0 +1,61 @@
+using UnityEngine;
+using System.Collections;
+
+[AddComponentMenu("Fischkutter/Intro")]
+public class Intro : MonoBehaviour
+{
+    public int intro_shown = 0;
+    public float intro_duration = 1.0f;
+
+    Rect position;
+    Color alpha;
+
+    IEnumerator ShowIntros()
+    {
+        if (ReleaseConfiguration.Splashscreen1)
+        {
+            intro_shown = 0;
+            yield return new WaitForSeconds(intro_duration);
+        }
+        if (ReleaseConfiguration.Splashscreen2)
+        {
+            intro_shown = 1;
+            yield return new WaitForSeconds(intro_duration);
+        }
+        if (ReleaseConfiguration.Splashscreen3)
+        {
+            intro_shown = 2;
+            yield return new WaitForSeconds(intro_duration);
+        }
+
+        StopAllCoroutines();
+        Destroy(this);
+
+        Application.LoadLevel(1);
+    }
+
+    void Update () {
+        if (!SettingsManager.ready)
+            return;
+
+        if (Input.anyKeyDown)
+        {
+            StopAllCoroutines();
+            Destroy(this);
+
+            Application.LoadLevel(1);
+        }
+    }
+
+    void Awake()
+    {
+        alpha = Color.white;
+    }
+	
+	void Start ()
+    {
+        SettingsManager.WakeUp();
+
+        StartCoroutine(ShowIntros());
+	}
+}
