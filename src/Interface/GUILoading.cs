@@ -11,6 +11,12 @@ public class GUILoading : GUIBrick
 	Rect position;
 	Rect position2;	
 	
+	void Start ()
+	{
+		strings = Localization.GetLocString("loading");
+		position = new Rect(0, 0, 512, 64);
+	}
+	
 	void OnGUI ()
 	{
 		if (!this.gameObject.active || !ready) return;

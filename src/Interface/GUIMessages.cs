@@ -65,6 +65,13 @@ public class GUIMessages : GUIBrick
 		}
 	}
 	
+	void Start ()
+	{
+		style_message = main_skin.GetStyle("message");
+		position = new Rect(5, 5, Screen.width - 10, 20);
+		started = true;
+	}
+	
 	void Update ()
 	{
 		if (Messages != null)

@@ -48,7 +48,7 @@ public class GUICamControl : MonoBehaviour {
 	public void Initialize() {
 		
 		// Ship-Minimap! :)
-		camera.cullingMask = LayerManager.CreateInclusiveMask(new Layer[]{Layer.GUIMap, Layer.IgnoreRaycast});
+		camera.cullingMask = LayerManager.CreateInclusiveMask(new int[]{(int)Layer.GUIMap, (int)Layer.IgnoreRaycast});
 		gameObject.active = false;
 		camera.enabled	= true;
 		isReady = true;

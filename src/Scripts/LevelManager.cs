@@ -336,7 +336,7 @@ public class LevelManager : MonoBehaviour
 		// ######################## select boat
 		if (Player == null)
 		{
-			int boatID = StateControl.currentMission.boatSelected - 1;
+			int boatID = (int)StateControl.currentMission.boatSelected - 1;
 
 			if (boatID < 0)
 			{

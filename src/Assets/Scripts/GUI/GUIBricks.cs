@@ -590,6 +590,17 @@ public class MenuMain : GUIBrick
 	//
 	// local variables
 	//
+	void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		strings = new string[4];
+		strings[0] = Localization.GetLocString("menu_main_title");
+		strings[1] = Localization.GetLocString("menu_main_play");
+		strings[2] = Localization.GetLocString("menu_main_settings");
+		strings[3] = Localization.GetLocString("menu_main_exit");
+		position = new Rect(0, 0, 256, 256);
+	}
 	void wnd_Menu_Main(int windowID) {
 		GUILayout.BeginVertical();
 		GUILayout.Space(36);

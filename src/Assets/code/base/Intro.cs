@@ -51,6 +51,14 @@ public class Intro : MonoBehaviour
     {
         alpha = Color.white;
     }
+
+    void OnGUI()
+    {
+        Texture2D[] splashes = { ReleaseConfiguration.Splashscreen1, ReleaseConfiguration.Splashscreen2, ReleaseConfiguration.Splashscreen3 };
+        position = new Rect(0, 0, Screen.width, Screen.height);
+        GUI.color = alpha;
+        GUI.DrawTexture(position, splashes[intro_shown], ScaleMode.StretchToFill);
+    }
 	
 	void Start ()
     {

@@ -420,6 +420,11 @@ public class Environment : MonoBehaviour
 		isReady = true;
 	}
 	
+	void Awake()
+	{
+		UpdateEditorSky();
+	}
+	
 	void Update()
 	{
 		if(!isReady)
