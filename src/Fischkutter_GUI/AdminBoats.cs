@@ -242,6 +242,29 @@ public class AdminBoats : GUIBrick
 		GUILayout.EndVertical();
 	}
 
+	private void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		styleWindow = main_skin.GetStyle("window");
+		styleScreenTitle = main_skin.GetStyle("styleScreenTitle");
+		position = new Rect(0f, 0f, 1000f, 600f);
+	}
+
+	private void OnGUI()
+	{
+		if (!gameObject.active)
+		{
+			return;
+		}
+		gui_color.a = alpha;
+		GUI.skin = main_skin;
+		GUI.depth = layer;
+		GUI.color = gui_color;
+		position.x = (float)(Screen.width / 2 - 500);
+		position.y = (float)(Screen.height / 2 - 300);
+		GUI.Window(mywindowID, position, wnd_Admin, "", styleWindow);
+	}
+
 	private void Update()
 	{
 		if (Admin.toolbarSelected != 2)

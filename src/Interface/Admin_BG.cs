@@ -31,6 +31,16 @@ public class Admin : GUIBrick
 	
 	
 	
+	void Start()
+	{
+		mytoolbarID = GUIInterface.GetWindowID();
+		styleWindow = main_skin.GetStyle("window");
+		toolbarContent = new string[AdminScreen.Length];
+		for (int i = 0; i < AdminScreen.Length; i++)
+			toolbarContent[i] = Localization.GetLocString("toolbar_" + AdminScreen[i]);
+		toolbarPosition = new Rect(0, 0, 1000, 48);
+	}
+	
 	void wnd_Toolbar(int windowID)
 	{ 
 		GUILayout.BeginVertical();
@@ -44,4 +54,19 @@ public class Admin : GUIBrick
 	
 	
 	
+	void OnGUI()
+	{
+		if (!gameObject.active)
+			return;
+		
+		gui_color.a = alpha;
+		GUI.skin = main_skin;
+		GUI.depth = layer;
+		GUI.color = gui_color;
+		
+		toolbarPosition.x = Screen.width / 2 - 500;
+		toolbarPosition.y = Screen.height / 2 - 300;
+		
+		GUI.Window(mytoolbarID, toolbarPosition, wnd_Toolbar, "", styleWindow);
+	}
 }

@@ -233,6 +233,31 @@ private int mywindowID;
         GUILayout.EndVertical();
     }
 
+    void Start()
+    {
+        mywindowID = GUIInterface.GetWindowID();
+        styleWindow = main_skin.GetStyle("window");
+        styleScreenTitle = main_skin.GetStyle("styleScreenTitle");
+        position = new Rect(0, 0, 1000, 600);
+    }
+
+    //main GUI from autopilot
+    void OnGUI()
+    {
+        if (!gameObject.active)
+            return;
+
+        gui_color.a = alpha;
+        GUI.skin = main_skin;
+        GUI.depth = layer;
+        GUI.color = gui_color;
+
+        position.x = Screen.width / 2 - 500;
+        position.y = Screen.height / 2 - 300;
+
+        GUI.Window(mywindowID, position, wnd_Admin, "", styleWindow);
+    }
+
     private void Update()
     {
         if (Admin.toolbarSelected != 3) 

@@ -20,6 +20,18 @@ public class AdminExit : GUIBrick
 
     Rect position;
 
+    void Start()
+    {
+        mywindowID = GUIInterface.GetWindowID();
+        style_window = main_skin.GetStyle("window");
+        strings = new string[4];
+        strings[0] = Localization.GetLocString("admin_exit_title");
+        strings[1] = Localization.GetLocString("admin_exit_text");
+        strings[2] = Localization.GetLocString("admin_exit_mainmenu");
+        strings[3] = Localization.GetLocString("admin_exit_cancel");
+        position = new Rect(0, 0, 256, 256);
+    }
+
     //Shows main admin window
     void wnd_Admin_Exit(int windowID)
     {

@@ -30,6 +30,21 @@ public class AdminMarket : GUIBrick
 
     GUIStyle currentstyle;
 
+    void Start()
+    {
+        mywindowID = GUIInterface.GetWindowID();
+        styleWindow = main_skin.GetStyle("window");
+        styleBox = main_skin.GetStyle("box");
+        styleScreenTitle = main_skin.GetStyle("styleScreenTitle");
+        styleContent = main_skin.GetStyle("styleContent");
+        styleContent_red = main_skin.GetStyle("styleContent_red");
+        styleContent_red.normal.textColor = Color.red;
+        styleContent_green = main_skin.GetStyle("styleContent_green");
+        styleContent_green.normal.textColor = Color.green;
+        styleScreenInfo = main_skin.GetStyle("styleScreenInfo");
+        position = new Rect(0, 0, 1000, 600);
+    }
+
     void wnd_Fish(int id)
     {
         GUILayout.BeginVertical(styles.FishContainer);
@@ -102,5 +117,22 @@ public class AdminMarket : GUIBrick
         GUILayout.EndHorizontal();
         GUILayout.Space(4);
         GUILayout.EndVertical();
+    }
+
+    //main GUI from autopilot
+    void OnGUI()
+    {
+        if (!gameObject.active)
+            return;
+
+        gui_color.a = alpha;
+        GUI.skin = main_skin;
+        GUI.depth = layer;
+        GUI.color = gui_color;
+
+        position.x = Screen.width / 2 - 500;
+        position.y = Screen.height / 2 - 300;
+
+        GUI.Window(mywindowID, position, wnd_Admin, "", styleWindow);
     }
 }

@@ -33,6 +33,15 @@ public class AdminMessage : GUIBrick
     public Texture2D texture;
     public bool useBG;
 
+    void Start()
+    {
+        mywindowID = GUIInterface.GetWindowID();
+        style_window = main_skin.GetStyle("window");
+        styleCaption = main_skin.GetStyle("styleCaption");
+        styleText = main_skin.GetStyle("styleText");
+        position = new Rect(0, 0, 384, 256);
+    }
+
     public static IEnumerator Show(string title,string msg, string btn0, string btn1)
     {
         isVisible = true;

@@ -31,6 +31,7 @@ public class AdminMissions : GUIBrick
 		styleWindow = main_skin.GetStyle("window");
 		styleBox 	= main_skin.GetStyle("box");
 		styleScreenTitle = main_skin.GetStyle("styleScreenTitle");
+		position = new Rect(0, 0, 1000, 600);
 	}
 	
 /* ################################################################# */
@@ -272,5 +273,21 @@ public class AdminMissions : GUIBrick
 		
 		//start game();
 		StateControl.doGameStart();
+	}
+	
+	void OnGUI()
+	{
+		if (!gameObject.active)
+			return;
+		
+		gui_color.a = alpha;
+		GUI.skin = main_skin;
+		GUI.depth = layer;
+		GUI.color = gui_color;
+		
+		position.x = Screen.width / 2 - 500;
+		position.y = Screen.height / 2 - 300;
+		
+		GUI.Window(mywindowID, position, wnd_Admin, "", styleWindow);
 	}
 }

@@ -22,6 +22,7 @@ public class AdminStats : GUIBrick
 		styleWindow = main_skin.GetStyle("window");
 		styleBox 	= main_skin.GetStyle("box");
 		styleScreenTitle = main_skin.GetStyle("styleScreenTitle");
+		position = new Rect(0, 0, 1000, 600);
 	}
 	
 /* ################################################################# */
@@ -135,5 +136,21 @@ public class AdminStats : GUIBrick
 			GUILayout.EndHorizontal();
 			GUILayout.Space(4);
 		GUILayout.EndVertical();
+	}
+	
+	void OnGUI()
+	{
+		if (!gameObject.active)
+			return;
+		
+		gui_color.a = alpha;
+		GUI.skin = main_skin;
+		GUI.depth = layer;
+		GUI.color = gui_color;
+		
+		position.x = Screen.width / 2 - 500;
+		position.y = Screen.height / 2 - 300;
+		
+		GUI.Window(mywindowID, position, wnd_Admin, "", styleWindow);
 	}
 }
