@@ -88,6 +88,8 @@ static class Scenes
 		iface.sounds = Sounds();
 		GUISkin skin = (GUISkin)ScriptableObject.CreateInstance("GUISkin");
 		skin.name = "fischkutter_skin";
+		skin.GetStyle("error").normal.textColor = Color.red;
+		skin.GetStyle("ControlButtonSelected").normal.textColor = Color.green;
 
 		GUIAdminStyles styles = Add<GUIAdminStyles>(gui);
 		styles.damageMin = Color.green;
@@ -99,7 +101,7 @@ static class Scenes
 		styles.texCrew = Texs("tex_crew", 8);
 		styles.texMaps = Texs("tex_map", 12);
 
-		Brick<GUIFader>(gui, skin, "fader", 10, true, true).texture = Tex("fader_black");
+		Brick<GUIFader>(gui, skin, "fader", 10, true, false).texture = Tex("fader_black");
 		GUILoading loading = Brick<GUILoading>(gui, skin, "loading", 8, false, false);
 		loading.texture = Tex("loading_background");
 		loading.useBG = true;

@@ -676,6 +676,17 @@ public class MenuMainExit : GUIBrick
 	//
 	// local variables
 	//
+	void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		strings = new string[4];
+		strings[0] = Localization.GetLocString("menu_exit_title");
+		strings[1] = Localization.GetLocString("menu_exit_question");
+		strings[2] = Localization.GetLocString("menu_exit_yes");
+		strings[3] = Localization.GetLocString("menu_btn_back");
+		position = new Rect(0, 0, 256, 256);
+	}
 	void wnd_Menu_Exit(int windowID) {
 		GUILayout.BeginVertical();
 		GUILayout.Space(24);
@@ -736,6 +747,18 @@ public class MenuMainProfiles : GUIBrick
 	//
 	// local variables
 	//
+	void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		style_slot = main_skin.GetStyle("slot");
+		strings = new string[10];
+		strings[0] = Localization.GetLocString("menu_profiles_title");
+		strings[1] = Localization.GetLocString("menu_profiles_choose");
+		strings[8] = Localization.GetLocString("menu_btn_back");
+		strings[9] = Localization.GetLocString("menu_profiles_empty");
+		position = new Rect(0, 0, 256, 384);
+	}
 	void wnd_Menu_Profiles(int windowID) {
 		GUILayout.BeginVertical();
 		GUILayout.Space(16);
@@ -821,6 +844,12 @@ public class MenuProfileDelete : GUIBrick
 	//
 	// local variables
 	//
+	void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		position = new Rect(0, 0, 256, 256);
+	}
 	void wnd_main(int windowID) {
 		GUILayout.BeginVertical();
 		

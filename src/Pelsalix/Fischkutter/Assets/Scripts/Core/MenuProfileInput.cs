@@ -11,6 +11,22 @@ public class MenuProfileInput : GUIBrick
 	// Strings
 	public static string[] strings;
 	
+	private void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		style_error = main_skin.GetStyle("error");
+		strings = new string[7];
+		strings[0] = Localization.GetLocString("menu_btn_back");
+		strings[1] = Localization.GetLocString("menu_profile_create");
+		strings[2] = Localization.GetLocString("menu_profile_input_title");
+		strings[3] = Localization.GetLocString("menu_profile_input_name");
+		strings[5] = Localization.GetLocString("menu_profile_error_short");
+		strings[6] = Localization.GetLocString("menu_profile_error_chars");
+		errors = new string[2];
+		position = new Rect(0, 0, 256, 256);
+	}
+	
 	// Use this for initialization
 	private void OnEnable()
 	{

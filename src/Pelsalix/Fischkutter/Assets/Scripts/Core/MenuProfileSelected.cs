@@ -8,6 +8,13 @@ public class MenuProfileSelected : GUIBrick
 	private GUIStyle style_window;
 	private Rect position;
 
+	private void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		position = new Rect(0, 0, 256, 256);
+	}
+
 	private void wnd_main(int windowID)
 	{
 		GUILayout.BeginVertical();

@@ -14,6 +14,22 @@ public class MenuSettings : GUIBrick
 	private Rect position;
 	private Vector2 scrollPosition = Vector2.zero;
 	
+	private void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		styleControlButton = main_skin.GetStyle("ControlButton");
+		styleControlButtonSelected = main_skin.GetStyle("ControlButtonSelected");
+		styleControlLabel = main_skin.GetStyle("ControlLabel");
+		styleBox = main_skin.GetStyle("box");
+		styleBoxResolution = main_skin.GetStyle("box");
+		strings = new string[3];
+		strings[0] = Localization.GetLocString("menu_settings_title");
+		strings[1] = Localization.GetLocString("menu_btn_back");
+		strings[2] = Localization.GetLocString("menu_settings_controls");
+		position = new Rect(0, 0, 800, 600);
+	}
+	
 	// Buttons
 	private bool btnQuality(QualityLevel level)
 	{

@@ -21,6 +21,19 @@ public class MenuSettingsControls : GUIBrick
 	// Hinweise
 	private string message = "";
 	
+	private void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		styleControlButton = main_skin.GetStyle("ControlButton");
+		styleControlLabel = main_skin.GetStyle("ControlLabel");
+		strings = new string[3];
+		strings[0] = Localization.GetLocString("menu_controls_title");
+		strings[1] = Localization.GetLocString("menu_btn_back");
+		strings[2] = Localization.GetLocString("menu_controls_reset");
+		position = new Rect(0, 0, 500, 600);
+	}
+	
 	// Fenster
 	private void wnd_Menu_Main(int windowID)
 	{
