@@ -17,3 +17,31 @@ public class StartTests
 		Assert.True(File.Exists(Path.Combine(dir, "controls.xml")));
 	}
 }
+
+public class DebugAndBackgroundTests
+{
+	static string WithFiles(string[] files, params string[] commands)
+	{
+		foreach (string f in files) File.WriteAllText(Path.Combine(Game.ProgramFolder, f), "");
+		try { return Game.Play(Game.NewFolder(), commands); }
+		finally { foreach (string f in files) File.Delete(Path.Combine(Game.ProgramFolder, f)); }
+	}
+
+	[Fact]
+	public void DebugConsoleShowsLogLinesFpsAndCheats()
+	{
+		string menu = Game.Last(WithFiles(new[] { "debug.enabled", "cheats.enabled" }, "key Space"));
+		Assert.Contains("FPS: 30.00", menu);
+		Assert.Contains(") [STATE] MainMenu_Show", menu);
+		Assert.Contains(") Cheats are enabled!", menu);
+		Assert.DoesNotContain("FPS:", Game.Last(Game.Play(Game.NewFolder(), "key Space")));
+	}
+
+	[Fact]
+	public void MenuBackgroundRunsTheCutsceneAndTheSkyCycles()
+	{
+		string menu = Game.Last(WithFiles(new[] { "debug.enabled" }, "key Space", "wait 6"));
+		Assert.Contains(") MenuScene ready!", menu);
+		Assert.Contains(") [WORLD] started day night cycle", menu);
+	}
+}
