@@ -14,7 +14,12 @@ namespace UnityEngine
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\') + "/Data"; } }
 		public static string loadedLevelName { get; internal set; }
 
-		public static void LoadLevel(int index) { Engine.levelToLoad = index; }
+		public static void LoadLevel(int index)
+		{
+			// like Unity: a level not in the build is an error in the log, and the current scene stays
+			try { Player.Scene(index); Engine.levelToLoad = index; }
+			catch (ArgumentException e) { Debug.LogError(e.Message); }
+		}
 		public static void Quit() { Engine.quit = true; }
 	}
 
