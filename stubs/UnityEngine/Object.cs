@@ -55,7 +55,6 @@ namespace UnityEngine
 		internal bool keepOnLoad, isPrefab, awoken;
 		internal int order;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool withTransform)
 		{
@@ -188,7 +187,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { set { localRot = Quaternion.Euler(value); } }
 
 		internal Vector3 lossyScale { get { return (object)parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); } }
 
@@ -202,7 +201,7 @@ namespace UnityEngine
 			get { return (object)parentT == null ? localRot : parentT.rotation * localRot; }
 			set { localRot = (object)parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
 		public Vector3 up { get { return rotation * new Vector3(0, 1, 0); } }
