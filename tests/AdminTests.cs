@@ -61,7 +61,7 @@ public class AdminTests
 		Assert.Contains("Choose a boat for this order first.", details);
 		Assert.Contains("Not enough crew: this boat needs 2 hands.\n  [22] OK", After(output, "click Cast off"));
 		string play = Game.Last(output);
-		Assert.Contains("Loading...", play);
+		Assert.Contains("Cast off! Good fishing.", play);
 		Assert.DoesNotContain("Statistics", play);
 	}
 

@@ -475,9 +475,39 @@ public class CameraControl : MonoBehaviour {
         SetState(state);
 
     }
+    void LateUpdate()
+    {
+        switch (inState)
+        {
+        case CameraState.debug:
+            UpdateState_Debug();
+            break;
+        case CameraState.game_outside:
+            UpdateState_Outside();
+            break;
+        case CameraState.game_ego:
+            UpdateState_Ego();
+            break;
+        case CameraState.game_cockpit:
+            UpdateState_Cockpit();
+            break;
+        case CameraState.game_follow:
+            UpdateState_Follow();
+            break;
+        case CameraState.game_top:
+            UpdateState_Top();
+            break;
+        case CameraState.game_back:
+            UpdateState_Back();
+            break;
+        case CameraState.game_cutscene:
+            UpdateState_Cutscene();
+            break;
+        }
+    }
     void Awake()
     {
-        lookAtObjects = new GameObject[10];
+        lookAtObjects = new GameObject[12];
         save_rotation_X = new float[10];
         save_rotation_Y = new float[10];
         save_distance = new float[10];

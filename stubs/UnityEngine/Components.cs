@@ -32,6 +32,10 @@ namespace UnityEngine
 	}
 
 	public class Mesh : Object { }
+	public class TextMesh : Component
+	{
+		public string text { get; set; }
+	}
 	public class Font : Object { }
 	public class Flare : Object { }
 
@@ -105,7 +109,9 @@ namespace UnityEngine
 	{
 		float vol = 1f;
 		public AudioClip clip { get; set; }
+		public float pitch { get; set; }
 		public float volume { get { return vol; } set { vol = Mathf.Clamp01(value); } }
+		public AudioSource() { pitch = 1f; }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }

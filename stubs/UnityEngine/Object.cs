@@ -130,6 +130,7 @@ namespace UnityEngine
 		public Camera camera { get { return go.Get<Camera>(); } }
 		public Light light { get { return go.Get<Light>(); } }
 		public AudioSource audio { get { return go.Get<AudioSource>(); } }
+		public Animation animation { get { return go.Get<Animation>(); } }
 
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }

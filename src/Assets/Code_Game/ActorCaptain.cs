@@ -7,5 +7,9 @@ public class ActorCaptain : MonoBehaviour {
 	public bool isInCockpit;
 	public Transform EyeBone;
 
-	public IEnumerator Animation_SetAction(string action){ yield break; }
+	// plays the action (e.g. "gearleft", "gearright") and waits until it is done
+	public IEnumerator Animation_SetAction(string action){
+		animation.Play(action);
+		yield return new WaitForSeconds(animation[action].length);
+	}
 }

@@ -6,5 +6,11 @@ using System.Collections;
 public class ActorCrewman : MonoBehaviour {
 	public bool onBoard = true;
 
-	public IEnumerator LeaveSinkingShip(){ yield break; }
+	// jumps over board and stays afloat where the boat goes down
+	public IEnumerator LeaveSinkingShip(){
+		onBoard = false;
+		animation.Play("jump");
+		yield return new WaitForSeconds(animation["jump"].length);
+		transform.parent = null;
+	}
 }

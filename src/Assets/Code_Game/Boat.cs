@@ -8,6 +8,9 @@ public class Boat : MonoBehaviour {
 	public bool lightFrontOn;
 	public bool lightBackOn;
 	public bool lightFogOn;
+	public TextMesh nameplate;
 
-	public void setName(string boatName){ }
+	public void setName(string boatName){
+		nameplate.text = boatName;
+	}
 }

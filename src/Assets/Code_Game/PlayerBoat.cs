@@ -760,6 +760,10 @@ public class PlayerBoat : MonoBehaviour {
 		{
 			this.Camera.lookAtObjects[(int)CameraState.game_cockpit] = this.Captain.EyeBone.gameObject;
 		}
+		this.Camera.lookAtObjects[(int)CameraState.game_outside] = this.CameraLookAt.gameObject;
+		this.Camera.lookAtObjects[(int)CameraState.game_follow] = this.CameraLookAt.gameObject;
+		this.Camera.lookAtObjects[(int)CameraState.game_top] = this.CameraLookAt.gameObject;
+		this.Camera.lookAtObjects[(int)CameraState.game_back] = this.CameraLookAt.gameObject;
 		this.Camera.lookAtObjects[(int)CameraState.menu_level] = this.CameraLookAt.gameObject;
 		this.Camera.lookAtObjects[(int)CameraState.menu_replay] = this.CameraLookAt.gameObject;
 		this.Camera.lookAtObjects[(int)CameraState.menu_help] = this.CameraLookAt.gameObject;

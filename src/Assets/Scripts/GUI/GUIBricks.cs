@@ -92,6 +92,14 @@ public class HUDMission : GUIBrick
 		buttonText = Localization.GetLocString("mission_btn_continue");
 		buttonTextStandard = Localization.GetLocString("mission_btn");
 	}
+	void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		styleCaption = main_skin.GetStyle("styleCaption");
+		styleText = main_skin.GetStyle("styleText");
+		position = new Rect(0, 0, 640, 550);
+	}
 	void wnd_Mission(int windowID) {
 		GUILayout.BeginVertical();
 		
@@ -199,6 +207,24 @@ public class HUDStatus : GUIBrick
 		HUDStatus.hud_catchamount = Localization.GetLocString("hud_catchamount");
 	}
 	
+	void Start()
+	{
+		myWindowMainID = GUIInterface.GetWindowID();
+		myWindowClockID = GUIInterface.GetWindowID();
+		
+		styleBoxImage = main_skin.GetStyle("styleBoxImage");
+		styleInputActive = main_skin.GetStyle("styleInputActive");
+		styleNetFull = main_skin.GetStyle("styleNetFull");
+		styleHoopnet = main_skin.GetStyle("styleHoopnet");
+		styleSurfaceLine = main_skin.GetStyle("styleSurfaceLine");
+		styleGroundLine = main_skin.GetStyle("styleGroundLine");
+		
+		rects = new Rect[3];
+		rects[0] = new Rect(0, 0, 256, 128);
+		rects[1] = new Rect(0, 0, 256, 24);
+		rects[2] = new Rect(0, 0, 256, 24);
+	}
+	
 	void Update()
 	{
 		// Initialize equipment status textures
@@ -284,6 +310,41 @@ public class HUDStatus : GUIBrick
 		GUILayout.Box( texGroundLine, styleGroundLine);
 	}
 	#endregion
+	
+	void OnGUI()
+	{
+		if (!gameObject.active || player == null) return;
+		
+		gui_color.a = alpha;
+		GUI.skin = main_skin;
+		GUI.depth = layer;
+		GUI.color = gui_color;
+		
+		rects[0].x = Screen.width / 2 - 128;
+		rects[0].y = Screen.height - 138;
+		rects[1].x = rects[0].x;
+		rects[1].y = rects[0].y - 24;
+		rects[2].x = rects[0].x;
+		rects[2].y = rects[1].y - 24;
+		
+		if (player.hasSideNets)
+		{
+			if (player.SideType == EquipmentType.trapLifter) GUI.Window(myWindowMainID, rects[0], wnd_HUD_SideLifters, "");
+			else
+			{
+				GUI.Window(myWindowMainID, rects[0], wnd_HUD_SideNets, "");
+				if (player.SideNetsFull_left || player.SideNetsFull_right) GUI.Label(rects[1], hud_net_full, styleNetFull);
+			}
+		}
+		else if (player.hasBackEquipment)
+		{
+			if (player.BackType == EquipmentType.surfaceLine) GUI.Window(myWindowMainID, rects[0], wnd_HUD_SurfaceLine, "");
+			else if (player.BackType == EquipmentType.groundLine) GUI.Window(myWindowMainID, rects[0], wnd_HUD_GroundLine, "");
+			else GUI.Window(myWindowMainID, rects[0], wnd_HUD_Hoopnets, "");
+			GUI.Label(rects[1], lineAmount, styleBackText);
+		}
+		if (PlayerBoat.equipmentControlActive) GUI.Label(rects[2], hud_controls, styleInputActive);
+	}
 }
 #endregion
 
@@ -398,6 +459,17 @@ public class MenuIngameExitGame : GUIBrick
 	//
 	// local variables
 	//
+	void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		strings = new string[4];
+		strings[0] = Localization.GetLocString("ingame_exitgame_title");
+		strings[1] = Localization.GetLocString("ingame_exitgame_question");
+		strings[2] = Localization.GetLocString("ingame_exitgame_yes");
+		strings[3] = Localization.GetLocString("menu_btn_back");
+		position = new Rect(0, 0, 256, 256);
+	}
 	void wnd_Game_Exitgame(int windowID) {
 		GUILayout.BeginVertical();
 		
@@ -460,6 +532,17 @@ public class MenuIngameExitMission : GUIBrick
 	//
 	// local variables
 	//
+	void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		strings = new string[4];
+		strings[0] = Localization.GetLocString("ingame_exitmission_title");
+		strings[1] = Localization.GetLocString("ingame_exitmission_question");
+		strings[2] = Localization.GetLocString("ingame_exitmission_yes");
+		strings[3] = Localization.GetLocString("menu_btn_back");
+		position = new Rect(0, 0, 256, 256);
+	}
 	void wnd_Game_Exitmission(int windowID) {
 		GUILayout.BeginVertical();
 		
@@ -521,6 +604,18 @@ public class MenuIngameMain : GUIBrick
 	//
 	// local variables
 	//
+	void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		strings = new string[5];
+		strings[0] = Localization.GetLocString("ingame_main_title");
+		strings[1] = Localization.GetLocString("ingame_main_paused");
+		strings[2] = Localization.GetLocString("ingame_main_exitmission");
+		strings[3] = Localization.GetLocString("ingame_main_exitgame");
+		strings[4] = Localization.GetLocString("ingame_main_continue");
+		position = new Rect(0, 0, 256, 256);
+	}
 	void wnd_Game_Main(int windowID) {
 		GUILayout.BeginVertical();
 		

@@ -126,6 +126,11 @@ public class HUDEquipment : GUIBrick
 		
 		rects = new Rect[5];
 	}
+	void Update()
+	{
+		catchercurrent = PlayerBoat.CatchersFilled;
+		catchermax = PlayerBoat.CatchersCapacity;
+	}
 	/* ################################################################# */
 	/* private sub functions */
 	/* ################################################################# */

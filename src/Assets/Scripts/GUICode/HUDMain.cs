@@ -34,6 +34,25 @@ public class HUDMain : GUIBrick
 	/* unity base functions */
 	/* ################################################################# */
 	#region unity main functions
+	void Start()
+	{
+		styleClock = main_skin.GetStyle("styleClock");
+		styleSpeed = main_skin.GetStyle("styleSpeed");
+		styleSpeedUnit = main_skin.GetStyle("styleSpeedUnit");
+		styleDamage = main_skin.GetStyle("styleDamage");
+		styleDamageText = main_skin.GetStyle("styleDamageText");
+		
+		myWindowMainID = GUIInterface.GetWindowID();
+		myWindowClockID = GUIInterface.GetWindowID();
+		
+		hud_speed_unit = Localization.GetLocString("hud_speed_unit");
+		hud_damage = Localization.GetLocString("hud_damage");
+		
+		rects = new Rect[2];
+		rects[0] = new Rect(10, 0, 160, 120);
+		rects[1] = new Rect(10, 0, 160, 24);
+	}
+	
 	void Update()
 	{
 		if(LevelManager.instance != null)
@@ -71,5 +90,20 @@ public class HUDMain : GUIBrick
 		GUILayout.EndVertical();	
 	}
 	#endregion
+	
+	private void OnGUI()
+	{
+		if(gameObject.active == false)return;
+		
+		gui_color.a = alpha;
+		GUI.skin = main_skin;
+		GUI.depth = layer;
+		GUI.color = gui_color;
+		
+		rects[0].y = Screen.height - 154;
+		rects[1].y = Screen.height - 34;
+		GUI.Window(myWindowMainID, rects[0], wnd_HUD_main, "");
+		GUI.Label(rects[1], string.Format(hud_damage, Mathf.RoundToInt(damage * 100)), styleDamageText);
+	}
 	
 }
