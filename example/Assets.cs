@@ -63,7 +63,7 @@ static class Assets
 		physics.drag = new Vector3(5, 4, 1) * (physics.mass / 1000);
 		physics.angularDrag = 2f;
 		physics.cogY = -0.5f;
-		physics.maxHitPoints = new int[] { 20, 30, 40, 30, 40 }[i];
+		physics.maxHitPoints = new int[] { 8, 15, 25, 15, 25 }[i];
 		physics.motorForce = physics.mass * 4f;
 		physics.rudderForce = physics.mass / 5f;
 

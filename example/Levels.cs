@@ -20,8 +20,8 @@ static class Levels
 		equipment[(int)EquipmentType.smallHoopNet] = Gear(EquipmentType.smallHoopNet, 1500, new Vector3(0, -3, -15));
 		equipment[(int)EquipmentType.mediumHoopNet] = Gear(EquipmentType.mediumHoopNet, 2000, new Vector3(0, -3, -15));
 		equipment[(int)EquipmentType.largeHoopNet] = Gear(EquipmentType.largeHoopNet, 2500, new Vector3(0, -3, -15));
-		equipment[(int)EquipmentType.smallTraps] = Trap("trap_small");
-		equipment[(int)EquipmentType.largeTraps] = Trap("trap_large");
+		equipment[(int)EquipmentType.smallTraps] = Trap("trap_small", 40);
+		equipment[(int)EquipmentType.largeTraps] = Trap("trap_large", 120);
 	}
 
 	// a net (or trap lifter) hanging from a boom: its catcher is lowered by the rope to the bottom node
@@ -69,13 +69,13 @@ static class Levels
 		return catcher;
 	}
 
-	static GameObject Trap(string name)
+	static GameObject Trap(string name, int catchAmount)
 	{
 		GameObject go = new GameObject(name);
 		BoxCollider box = Add<BoxCollider>(go);
 		box.size = new Vector3(6, 6, 6);
 		box.isTrigger = true;
-		Add<Trap>(go);
+		Add<Trap>(go).catchAmount = catchAmount;
 		Player.Prefab(go);
 		return go;
 	}

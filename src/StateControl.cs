@@ -470,7 +470,6 @@ public class StateControl : MonoBehaviour {
 		Game_Successful			= false;
 		Game_Ended				= true;
 
-		currentProfile.company.missionsFailed++;													// let it raise...   its counted all like in personalrating
 		currentMissionBoat.damage	= 1.0f - PlayerBoat.boatDamage;				// ..over come! :D
 		if(PlayerBoat.boatSunk){
 			currentMissionBoat.ready	= BoatAvailability.sunken;

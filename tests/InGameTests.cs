@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -113,6 +114,52 @@ public class InGameTests
 		Assert.Contains("Warning: you are leaving the fishing ground!", After(output, "wait 10")[0]);
 	}
 
+	// hauls both nets in over the open hold and lowers them again, then waits until they are full
+	static readonly string[] Haul = { "key R", "hold UpArrow 1.5", "hold RightArrow 1.5", "hold DownArrow 1.5", "hold UpArrow 1.5", "hold LeftArrow 1.5", "hold DownArrow 1.5", "key R",
+		"key T", "hold UpArrow 1.5", "hold LeftArrow 1.5", "hold DownArrow 1.5", "hold UpArrow 1.5", "hold RightArrow 1.5", "hold DownArrow 1.5", "key T", "wait 10" };
+
+	[Fact]
+	public void NetsCatchInTheSwarmAndTheWonOrderIsBooked()
+	{
+		string dir;
+		string order = Company(out dir, "Net fishing")["Net fishing"];
+		int target = int.Parse(Regex.Match(order, @"\d+").Value);
+		List<string> commands = new List<string>(With(Anna, With(Sail(order), "click Cast off!", "key G", "wait 2",
+			"key R", "hold LeftArrow 1.5", "hold DownArrow 1.5", "key R", "key T", "hold RightArrow 1.5", "hold DownArrow 1.5", "key T",
+			"hold UpArrow 2", "wait 4", "hold DownArrow 2", "wait 10")));
+		int hauls = (target + 299) / 300;
+		for (int i = 0; i < hauls; i++) commands.AddRange(Haul);
+		commands.AddRange(new[] { "wait 3", "click Back to port", "click OK", "click Missions", "click Boats" });
+		string output = Game.Play(dir, commands.ToArray());
+		Assert.Contains("150 kg\n  150 kg\n  (hud_arm_left_out)\n  (hud_arm_right_out)\nNet full", After(output, "wait 10")[0]);
+		Assert.Contains("Catch stowed in the hold.", output);
+		Assert.Contains("(hud_amount_mission)\n150 / " + target + " kg", After(output, "hold DownArrow 1.5")[2]);
+		Assert.Contains("=== Order completed! ===", output.Replace("===  ===\n  Order completed!", "=== Order completed! ==="));
+		string booked = After(output, "click Back to port")[0];
+		Match total = Regex.Match(booked, @"Total: (\d+) kg, ([\d.]+) €");
+		Assert.InRange(int.Parse(total.Groups[1].Value), target, (hauls + 1) * 300);		// what the nets held is booked too
+		Assert.Contains("Excellent fishing!", booked);
+		Assert.Contains("Missions\n  1\n  Successful\n  1\n  Failed\n  0\n  Boats sunk\n  0", booked);
+		Assert.Contains("A new fishing ground is open to your company.\nNew orders are waiting in the office.", booked);
+		Assert.Contains("Income\n  " + total.Groups[2].Value + " €", booked);
+		Assert.Contains("[10] Arkona Basin", After(output, "click Missions")[1]);
+		Assert.Contains("St. May\n  (tex_boat1)\n  In your fleet\n  Value:\n  3250.00 €\n  Voyages:\n  1\n  Condition\n  Ready to sail", Game.Last(output));
+	}
+
+	[Fact]
+	public void CrashingIntoTheCoastSinksTheBoatAndTheLostOrderIsBooked()
+	{
+		string dir;
+		Dictionary<string, string> orders = Company(out dir, "Net fishing", "Surface line", "Traps", "Hoop net");
+		orders.Remove("Ground line");
+		string output = Game.Play(dir, With(Anna, With(Sail(new List<string>(orders.Values)[0]), "click Cast off!",
+			"hold UpArrow 2", "hold RightArrow 4", "wait 6", "wait 12", "click Back to port", "click Boats")));
+		Assert.Contains("Damage: 100%", After(output, "wait 12")[0]);
+		Assert.Contains("  Order failed\n  The boat has sunk.\n  [1] Back to port", After(output, "wait 12")[0]);
+		Assert.Contains("Missions\n  1\n  Successful\n  0\n  Failed\n  1\n  Boats sunk\n  1", After(output, "click Back to port")[0]);
+		Assert.Contains("St. May\n  (tex_boat1)\n  In your fleet\n  Value:\n  3250.00 €\n  Voyages:\n  1\n  Condition\n  Sunk", Game.Last(output));
+	}
+
 	// ---- rules
 
 	static PlayerBoat Boat(BoatModel model)
@@ -180,5 +227,194 @@ public class InGameTests
 		Assert.Equal(0.5f, Time.timeScale);
 		Assert.False(StateControl.Game_Paused || AudioListener.pause);
 		Time.timeScale = 1f;
+	}
+
+	static object Call(object target, string method, params object[] args)
+	{
+		return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args.Length == 0 ? null : args);
+	}
+
+	static T Thing<T>(string name, bool trigger) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		((BoxCollider)go.AddComponent(typeof(BoxCollider))).isTrigger = trigger;
+		return (T)go.AddComponent(typeof(T));
+	}
+
+	[Fact]
+	public void CatchersTakeFishUpToTheirCapacityIntoTheTubsAndLiftersOneTrap()
+	{
+		UnityEngine.Random.seed = 7;
+		StateControl.currentMissionType = MissionType.catchWithNet;
+		StateControl.currentMissionCatchNumbers = new int[3];
+		LevelManager.allowCreateSwarms = true;
+		FishSwarm.maxFishCount = 30;
+		FishSwarm swarm = Thing<FishSwarm>("swarm", true);
+		for (int i = 0; i < 40; i++) Call(swarm, "Update");
+		Assert.Equal(30, swarm.fishCount);
+		FishCatcher net = Thing<FishCatcher>("net", true);
+		net.capacity = 20;
+		for (int i = 0; i < 25; i++) Call(net, "OnTriggerStay", swarm.collider);
+		Assert.Equal(20f, net.filled);
+		Assert.Equal(10, swarm.fishCount);
+		int[] tubs = StateControl.currentMissionCatchNumbers;
+		Assert.Equal(20, tubs[0] + tubs[1] + tubs[2]);
+		Assert.True(tubs[0] > tubs[1] + tubs[2] && tubs[1] + tubs[2] > 0);
+		LevelManager.allowCreateSwarms = false;
+		Call(swarm, "Update");
+		Assert.Equal(10, swarm.fishCount);
+
+		StateControl.currentMissionType = MissionType.collectTraps;
+		int before = tubs[0];
+		FishCatcher lifter = Thing<FishCatcher>("lifter", true);
+		lifter.capacity = 1;
+		Trap trap = Thing<Trap>("trap", true);
+		trap.catchAmount = 40;
+		Call(lifter, "OnTriggerStay", swarm.collider);
+		Call(lifter, "OnTriggerStay", trap.collider);
+		Call(lifter, "OnTriggerStay", Thing<Trap>("trap2", true).collider);
+		Assert.Equal(1f, lifter.filled);
+		Assert.Same(trap.transform, lifter.posContainer);
+		Assert.Same(lifter.transform, trap.transform.parent);
+		Assert.Equal(before + 40, tubs[0]);
+
+		PlayerBoat.boatDamagedEquipment = false;
+		Call(lifter, "OnTriggerStay", Thing<Terrain>("ground", false).collider);
+		Assert.True(PlayerBoat.boatDamagedEquipment);
+		PlayerBoat.boatDamagedEquipment = false;
+	}
+
+	static FieldInfo Field(object target, string name)
+	{
+		return target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+	}
+
+	static AnimationState State(GameObject go, string name)
+	{
+		Animation anim = (Animation)(go.GetComponent(typeof(Animation)) ?? go.AddComponent(typeof(Animation)));
+		AnimationClip clip = new AnimationClip();
+		clip.length = 1f;
+		anim.AddClip(clip, name);
+		return anim[name];
+	}
+
+	[Fact]
+	public void AHauledNetIsEmptiedIntoTheOpenHoldAndCounted()
+	{
+		InputInterface.GenerateKeys();
+		StateControl.currentMission = (Mission)ScriptableObject.CreateInstance("Mission");
+		StateControl.currentMissionType = MissionType.catchWithNet;
+		GameObject go = new GameObject("boat");
+		go.AddComponent(typeof(BoatPhysics));
+		PlayerBoat boat = (PlayerBoat)go.AddComponent(typeof(PlayerBoat));
+		Call(boat, "Awake");
+		Call(boat, "setStringsAndMessages");
+		boat.PivotArmSound_rope = new GameObject("rope");
+		boat.PivotArmSound_rotate = new GameObject("rotate");
+		boat.SideNets = new EquipmentObject[2];
+		AnimationState[][] anims = { new AnimationState[2], new AnimationState[2], new AnimationState[2] };
+		for (int side = 0; side < 2; side++)
+		{
+			EquipmentObject net = boat.SideNets[side] = new EquipmentObject();
+			net.script = (Equipment)new GameObject("net").AddComponent(typeof(Equipment));
+			net.script.type = EquipmentType.smallNet;
+			net.script.catcher = net.catcher = Thing<FishCatcher>("catcher", true);
+			net.catcher.capacity = boat.SideNetsCapacity[side] = 150;
+			net.catcher.filled = boat.SideNetsFilled[side] = 150;
+			for (int a = 0; a < 3; a++) anims[a][side] = State(go, "anim" + a + side);
+		}
+		Field(boat, "armsOut").SetValue(boat, anims[0]);
+		Field(boat, "netDown").SetValue(boat, anims[1]);
+		Field(boat, "PivotarmLowerAnim").SetValue(boat, anims[2]);
+		float[] rope = (float[])Field(boat, "armsRope").GetValue(boat);
+
+		// the left boom swung in, its rope let down: nothing goes into the closed hold
+		boat.activeManualControl = 0;
+		rope[0] = 0.8f;
+		Call(boat, "Update_ManualControl");
+		Assert.Equal(0, StateControl.currentMission.currentAmount);
+		boat.HangarDoorsOpen = true;
+		Call(boat, "Update_ManualControl");
+		Assert.Equal(150, StateControl.currentMission.currentAmount);
+		Assert.Equal(0f, boat.SideNets[0].catcher.filled);
+		Assert.True(boat.SideNetsCleared[0]);
+
+		// the right boom out over the water keeps its catch
+		boat.activeManualControl = 1;
+		anims[0][1].normalizedTime = 1f;
+		rope[1] = 1f;
+		Call(boat, "Update_ManualControl");
+		Assert.Equal(150, StateControl.currentMission.currentAmount);
+		Assert.Equal(150f, boat.SideNets[1].catcher.filled);
+	}
+
+	[Fact]
+	public void TheWonOrderIsBookedWithItsCatchAndTheFailedOneCounted()
+	{
+		StateControl.instance = (StateControl)new GameObject("state").AddComponent(typeof(StateControl));
+		PlayerProfile p = StateControl.currentProfile = new PlayerProfile("Anna");
+		int[] tubs = { 100, 20, 10 };
+		for (int round = 0; round < 2; round++)
+		{
+			Mission m = StateControl.currentMission = p.MissionList[0];
+			m.boatSelected = BoatModel.Boat01_Small;
+			StateControl.currentMissionBoat = p.boats[0];
+			StateControl.currentMissionBoat.damage = 0.75f;		// as Game_Won/Game_Lost keep it: 1 - the boat's damage
+			StateControl.currentMissionCatchNumbers = tubs;
+			StateControl.Game_Ended = true;
+			StateControl.Game_Successful = round == 0;
+			float[] caught = (float[])p.company.fishCaught.Clone();
+			FishSpecies[] species = { m.catchWhat1, m.catchWhat2, m.catchWhat3 };
+			float income = 0;
+			for (int t = 0; t < 3; t++)
+			{
+				if (round == 0) caught[(int)species[t] - 1] += tubs[t];
+				if (round == 0) income += tubs[t] * p.company.fishMarketCurrent[(int)species[t] - 1];
+			}
+			float money = p.company.money;
+			int missions = p.MissionList.Count;
+			IEnumerator routine = StateControl.Admin_Start(true);
+			while (routine.MoveNext()) { }
+			Assert.Equal(money + income, p.company.money, 2);
+			Assert.Equal(caught, p.company.fishCaught);
+			Assert.Equal(0.25f, p.boats[0].damage, 3);
+			Assert.Equal(1, p.company.missionsSuccessful);
+			Assert.Equal(round, p.company.missionsFailed);
+			Assert.Equal(4, p.territories);
+			if (round == 0) Assert.InRange(p.MissionList.Count, missions, missions + 1);
+			if (round == 0) Assert.DoesNotContain(m, p.MissionList);
+			else Assert.Equal(missions, p.MissionList.Count);
+		}
+	}
+
+	[Fact]
+	public void GroundStrandsTheSlowBoatAndBlocksItAsternAndACrashCallsForItsSound()
+	{
+		InputInterface.GenerateKeys();
+		GameObject go = new GameObject("boat");
+		go.AddComponent(typeof(Rigidbody));
+		BoatPhysics physics = (BoatPhysics)go.AddComponent(typeof(BoatPhysics));
+		physics.size = new Vector3(4, 3, 12);
+		physics.maxHitPoints = physics.curHitPoints = 20;
+		Call(physics, "doStart");
+		BoxCollider coast = Thing<Terrain>("coast", false).GetComponent(typeof(BoxCollider)) as BoxCollider;
+		coast.size = new Vector3(10, 10, 10);
+		coast.transform.position = new Vector3(0, 0, 8);		// under the bow
+		Collision touch = new Collision();
+		typeof(Collision).GetField("other", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(touch, coast);
+		Call(physics, "OnCollisionStay", touch);
+		Call(physics, "Update");
+		Assert.True(physics.boatStuck);
+		Assert.False(physics.boatBlockedBackwards);
+		Call(physics, "Update");
+		Assert.False(physics.boatStuck);
+		coast.size = new Vector3(10, 10, 40);					// under the stern too
+		Call(physics, "OnCollisionStay", touch);
+		Call(physics, "Update");
+		Assert.True(physics.boatStuck && physics.boatBlockedBackwards);
+		Assert.Equal(0, physics.needSound);
+		physics.curHitPoints = 12;								// FloatingObject.OnCollisionEnter took a heavy hit
+		Call(physics, "Update");
+		Assert.Equal(2, physics.needSound);
 	}
 }

@@ -371,6 +371,15 @@ public class MenuIngameEnd : GUIBrick
 	public static string display_msg;
 	static bool hasLoc = false;
 	
+	void Start()
+	{
+		mywindowID = GUIInterface.GetWindowID();
+		style_window = main_skin.GetStyle("window");
+		styleCaption = main_skin.GetStyle("styleCaption");
+		styleText = main_skin.GetStyle("styleText");
+		position = new Rect(0, 0, 384, 128);
+	}
+	
 	public static void SetEnd(FailMode mode, bool success)
 	{
 		if (!hasLoc)

@@ -1,5 +1,6 @@
 using UnityEngine;
 
-// Trap. a fish trap in the water
+// Trap. a fish trap in the water, lifted by a trap lifter
 public class Trap : MonoBehaviour {
+	public int catchAmount;					// kg of the mission's catch inside
 }
