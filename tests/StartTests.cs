@@ -30,10 +30,15 @@ public class DebugAndBackgroundTests
 	[Fact]
 	public void DebugConsoleShowsLogLinesFpsAndCheats()
 	{
-		string menu = Game.Last(WithFiles(new[] { "debug.enabled", "cheats.enabled" }, "key Space"));
+		string output = WithFiles(new[] { "debug.enabled", "cheats.enabled" }, "key Space", "click Play", "click - empty slot -", "type Anna",
+			"click Found company", "click Anna", "click Continue", "click Missions", "click add Territory", "click All fishing grounds", "click add Mission");
+		string menu = output.Substring(0, output.IndexOf("> click Play"));
 		Assert.Contains("FPS: 30.00", menu);
 		Assert.Contains(") [STATE] MainMenu_Show", menu);
 		Assert.Contains(") Cheats are enabled!", menu);
+		string missions = Game.Last(output);
+		Assert.Contains("[10] Arkona Basin", missions);
+		Assert.Equal(11, System.Text.RegularExpressions.Regex.Matches(missions, @"\] (Net fishing|Surface line|Traps|Hoop net|Ground line)").Count);
 		Assert.DoesNotContain("FPS:", Game.Last(Game.Play(Game.NewFolder(), "key Space")));
 	}
 
