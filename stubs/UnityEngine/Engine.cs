@@ -382,7 +382,6 @@ namespace UnityEngine
 		internal static void Frame()
 		{
 			frameCount++;
-			Time.frameDelta = Player.FrameTime;
 			Time.deltaTime = Player.FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Input.BeginFrame();

@@ -36,7 +36,7 @@ namespace UnityEngine
 			}
 			foreach (KeyCode k in Input.downThisFrame) Pass(behaviours, new Event(EventType.KeyDown, k));
 			string screen = Pass(behaviours, new Event(EventType.Repaint, KeyCode.None));
-			last = notice == null ? screen : notice + "\n" + screen;
+			last = screen;
 		}
 
 		static string Pass(List<Behaviour> behaviours, Event e)

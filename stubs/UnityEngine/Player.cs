@@ -30,15 +30,14 @@ namespace UnityEngine
 		internal static SceneInfo Scene(int index)
 		{
 			SceneInfo s;
-			if (!scenes.TryGetValue(index, out s)) throw new ArgumentException("Level " + index + " couldn't be loaded because it has not been added to the build settings.");
-			return s;
+			return scenes.TryGetValue(index, out s) ? s : null;
 		}
 
 		// a prefab template: copied by Instantiate, never woken up, updated or unloaded itself
 		public static void Prefab(GameObject template) { Engine.MarkPrefab(template); }
 
 		public static bool Running { get { return Engine.playing && !Engine.quit; } }
-		public static string Screen { get { return GUIScreen.last; } }
+		public static string Screen { get { return GUIScreen.notice == null ? GUIScreen.last : GUIScreen.notice + "\n" + GUIScreen.last; } }
 
 		public static void Start(int scene)
 		{
@@ -133,7 +132,7 @@ namespace UnityEngine
 		static void Print(TextWriter output)
 		{
 			output.WriteLine("----------------------------------------");
-			output.Write(GUIScreen.notice != null && !Screen.StartsWith(GUIScreen.notice) ? GUIScreen.notice + "\n" + Screen : Screen);
+			output.Write(Screen);
 			output.Flush();
 		}
 	}

@@ -17,15 +17,14 @@ namespace UnityEngine
 		public static void LoadLevel(int index)
 		{
 			// like Unity: a level not in the build is an error in the log, and the current scene stays
-			try { Player.Scene(index); Engine.levelToLoad = index; }
-			catch (ArgumentException e) { Debug.LogError(e.Message); }
+			if (Player.Scene(index) != null) Engine.levelToLoad = index;
+			else Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings.");
 		}
 		public static void Quit() { Engine.quit = true; }
 	}
 
 	public sealed class Time
 	{
-		internal static float frameDelta;
 		static float scale = 1f;
 
 		public static float time { get; internal set; }
@@ -70,7 +69,7 @@ namespace UnityEngine
 			upThisFrame.Clear();
 			foreach (KeyCode k in new List<KeyCode>(held.Keys))
 			{
-				held[k] -= Time.frameDelta;
+				held[k] -= Player.FrameTime;
 				if (held[k] <= 1e-4f) { held.Remove(k); upThisFrame.Add(k); }
 			}
 		}
