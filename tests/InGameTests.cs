@@ -150,8 +150,9 @@ public class InGameTests
 	public void CrashingIntoTheCoastSinksTheBoatAndTheLostOrderIsBooked()
 	{
 		string dir;
-		Dictionary<string, string> orders = Company(out dir, "Net fishing", "Surface line", "Traps", "Hoop net");
+		Dictionary<string, string> orders = Company(out dir, "Net fishing", "Traps", "Hoop net");
 		orders.Remove("Ground line");
+		orders.Remove("Surface line");		// a trailing line may fill a small order on the way
 		string output = Game.Play(dir, With(Anna, With(Sail(new List<string>(orders.Values)[0]), "click Cast off!",
 			"hold UpArrow 2", "hold RightArrow 4", "wait 6", "wait 12", "click Back to port", "click Boats")));
 		Assert.Contains("Damage: 100%", After(output, "wait 12")[0]);
