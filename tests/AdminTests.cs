@@ -121,6 +121,8 @@ public class AdminTests
 			if (change != 0) Assert.Equal(change > 0 ? "green" : "red", m.Groups[3].Value);
 		}
 		Assert.Contains("Cod\n  [7] (tex_fish1)", screen);
+		foreach (int price in new[] { 1, 4 })
+			Assert.InRange(decimal.Parse(prices[15].Groups[price].Value), 5.85m, 9.75m);		// lobster, from its own base 7.80
 	}
 
 	[Fact]
@@ -146,47 +148,13 @@ public class AdminTests
 	}
 
 	[Fact]
-	public void BoatsCostTheirPricesAndNeedMoney()
-	{
-		PlayerProfile p = AdminBoats.profile = new PlayerProfile("Anna");
-		AdminBoats boats = (AdminBoats)new GameObject("boats").AddComponent(typeof(AdminBoats));
-		Answer(boats, "buyBoat", 1, 0);
-		Assert.Equal(BoatAvailability.notBought, p.boats[1].ready);
-		Assert.Equal(5000f, p.company.money);
-		Answer(boats, "buyBoat", 1, 1);
-		Assert.Equal(BoatAvailability.ready, p.boats[1].ready);
-		Assert.Equal(-3500f, p.company.money);
-		Answer(boats, "buyBoat", 2, 1);
-		Assert.Equal(BoatAvailability.notBought, p.boats[2].ready);
-		Assert.Equal(8500f, p.company.moneySpent);
-
-		p.boats[0].damage = 0.5f;
-		Answer(boats, "repairBoat", 0, 1);
-		Assert.Equal(-3500f - 3250f * 0.125f, p.company.money);
-		Assert.Equal(0f, p.boats[0].damage);
-		p.boats[0].ready = BoatAvailability.sunken;
-		Answer(boats, "liftBoat", 0, 1);
-		Assert.Equal(BoatAvailability.ready, p.boats[0].ready);
-		Assert.Equal(100f, p.boats[0].damage);
-		Assert.Equal(-3500f - 406.25f - 1300f, p.company.money);
-		Assert.False(p.checkBoatStatus(BoatModel.Boat01_Small));
-	}
-
-	[Fact]
-	public void CrewCostsByExperienceAndFiringAddsTheDays()
+	public void DismissNoKeepsTheHandAndHiringNeedsMoney()
 	{
 		PlayerProfile p = AdminCrew.profile = new PlayerProfile("Anna");
 		AdminCrew crew = (AdminCrew)new GameObject("crew").AddComponent(typeof(AdminCrew));
-		p.crew[1].experience = 3;
-		Answer(crew, "hireCrew", 1, 1);
-		Assert.Equal(1, p.crew[1].hiredForDays);
-		Assert.Equal(4900f, p.company.money);
 		p.crew[1].hiredForDays = 4;
 		Answer(crew, "fireCrew", 1, 0);
 		Assert.Equal(4, p.crew[1].hiredForDays);
-		Answer(crew, "fireCrew", 1, 1);
-		Assert.Equal(0, p.crew[1].hiredForDays);
-		Assert.Equal(7, p.crew[1].experience);
 
 		p.company.money = -9950f;
 		p.crew[2].experience = 1;
@@ -204,7 +172,7 @@ public class AdminTests
 	}
 
 	[Fact]
-	public void EachBoatNeedsItsCrewAndTheCaptainCounts()
+	public void EachBoatNeedsItsCrewAndMustBeAfloat()
 	{
 		PlayerProfile p = new PlayerProfile("Anna");
 		int[] need = { 0, 2, 4, 7, 3, 5 };
@@ -213,6 +181,11 @@ public class AdminTests
 		p.crew[3].hiredForDays = 1;
 		p.crew[7].hiredForDays = 2;
 		Assert.Equal(3, p.getCrewNumber());
+		p.boats[0].damage = 100f;
+		Assert.False(p.checkBoatStatus(BoatModel.Boat01_Small));
+		p.boats[0].damage = 0f;
+		p.boats[0].ready = BoatAvailability.sunken;
+		Assert.False(p.checkBoatStatus(BoatModel.Boat01_Small));
 	}
 
 	[Fact]

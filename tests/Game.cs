@@ -27,13 +27,13 @@ static class Game
 		info.RedirectStandardError = true;
 		using (Process p = Process.Start(info))
 		{
-			p.ErrorDataReceived += (s, e) => { };
-			p.BeginErrorReadLine();
+			System.Threading.Tasks.Task<string> errors = p.StandardError.ReadToEndAsync();
 			foreach (string c in commands) p.StandardInput.WriteLine(c);
 			p.StandardInput.Close();
 			string output = p.StandardOutput.ReadToEnd();
 			Assert.True(p.WaitForExit(120000), "the program did not end");
 			Assert.Equal(0, p.ExitCode);
+			Assert.DoesNotContain("[exception in ", errors.Result);	// the engine stand-in logs a script's exception there
 			return output;
 		}
 	}

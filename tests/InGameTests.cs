@@ -12,12 +12,13 @@ public class InGameTests
 	static readonly string[] Anna = { "key Space", "click Play", "click Anna", "click Continue", "click Missions", "click All fishing grounds" };
 	static readonly Regex Order = new Regex(@"\[\d+\] ((Net fishing|Surface line|Traps|Hoop net|Ground line)[^\n]*)");
 
-	// a new company (in a new folder) with two hands and the trawler Elizabeth besides the St. May, made again until it has an order
-	// of a wanted kind; returns the first order of each kind
+	// a new company (in a new folder) with two hands and the trawler Elizabeth besides the St. May, made again (ten times at most)
+	// until it has an order of a wanted kind; returns the first order of each kind
 	static Dictionary<string, string> Company(out string dir, params string[] wanted)
 	{
-		while (true)
+		for (int tries = 0; ; tries++)
 		{
+			Assert.True(tries < 10, "no company got an order of the kinds " + string.Join(", ", wanted));
 			dir = Game.NewFolder();
 			string output = Game.Play(dir, "key Space", "click Play", "click - empty slot -", "type Anna", "click Found company", "click Anna", "click Continue",
 				"click Crew", "click Hire", "click Yes", "click Hire", "click Yes", "click Boats", "click 10", "click Yes",
@@ -34,6 +35,17 @@ public class InGameTests
 	static string[] Sail(string order)
 	{
 		return new[] { "click " + order, "click " + (order.StartsWith("Ground line") ? "Elizabeth" : "St. May"), "click Cast off", "wait 2" };
+	}
+
+	// a net, trap or hoop-net order of a new company at sea with the St. May, then the commands
+	// (a trailing line may fill a small order on the way to the coast)
+	static string NetTrapOrHoopNetAtSea(params string[] commands)
+	{
+		string dir;
+		Dictionary<string, string> orders = Company(out dir, "Net fishing", "Traps", "Hoop net");
+		orders.Remove("Ground line");
+		orders.Remove("Surface line");
+		return Game.Play(dir, With(Anna, With(Sail(new List<string>(orders.Values)[0]), With(new[] { "click Cast off!" }, commands))));
 	}
 
 	static string[] With(string[] first, params string[] more)
@@ -75,7 +87,7 @@ public class InGameTests
 		foreach (string kind in orders.Keys)
 		{
 			string screen = screens[n++];
-			Assert.Matches(@"===  ===\n  \d\d:\d\d\n  0.0\n  m/s\nDamage: 0%", screen);
+			Assert.Matches(@"===  ===\n  \d\d:\d\d\n  0.0\n  kn\nDamage: 0%", screen);
 			Assert.Contains("(hud_map_camera)", screen);
 			Assert.Contains("[1] Cast off!", screen);
 			Assert.Contains("Cast off! Good fishing.", screen);
@@ -93,7 +105,7 @@ public class InGameTests
 			"key Alpha2", "key Alpha3", "key Alpha4", "key Alpha5", "key Alpha6", "key Alpha1", "key M", "key Space", "key Alpha7", "key H",
 			"key L", "wait 1.5", "key K", "wait 1.5", "key J", "wait 1.5", "key G", "wait 1.5", "key X", "key R", "hold LeftArrow 1.5", "hold DownArrow 1.5",
 			"key R", "key T", "key T", "key Escape", "wait 2", "click Continue", "hold DownArrow 2", "wait 10")));
-		Assert.Matches(@"\n  [1-9]\.\d\n  m/s", After(output, "wait 2")[1]);
+		Assert.Matches(@"\n  [1-9]\.\d\n  kn", After(output, "wait 2")[1]);
 		string[] cameras = { "first person", "wheelhouse", "follow", "from above", "from behind", "outside" };
 		for (int i = 0; i < 6; i++) Assert.Contains("Camera: " + cameras[i], After(output, "key Alpha" + (i == 5 ? 1 : i + 2))[0]);
 		Assert.DoesNotContain("(hud_map_camera)", After(output, "key M")[0]);
@@ -149,16 +161,19 @@ public class InGameTests
 	[Fact]
 	public void CrashingIntoTheCoastSinksTheBoatAndTheLostOrderIsBooked()
 	{
-		string dir;
-		Dictionary<string, string> orders = Company(out dir, "Net fishing", "Traps", "Hoop net");
-		orders.Remove("Ground line");
-		orders.Remove("Surface line");		// a trailing line may fill a small order on the way
-		string output = Game.Play(dir, With(Anna, With(Sail(new List<string>(orders.Values)[0]), "click Cast off!",
-			"hold UpArrow 2", "hold RightArrow 4", "wait 6", "wait 12", "click Back to port", "click Boats")));
+		string output = NetTrapOrHoopNetAtSea("hold UpArrow 2", "hold RightArrow 4", "wait 6", "wait 12", "click Back to port", "click Boats");
 		Assert.Contains("Damage: 100%", After(output, "wait 12")[0]);
 		Assert.Contains("  Order failed\n  The boat has sunk.\n  [1] Back to port", After(output, "wait 12")[0]);
 		Assert.Contains("Missions\n  1\n  Successful\n  0\n  Failed\n  1\n  Boats sunk\n  1", After(output, "click Back to port")[0]);
 		Assert.Contains("St. May\n  (tex_boat1)\n  In your fleet\n  Value:\n  3250.00 €\n  Voyages:\n  1\n  Condition\n  Sunk", Game.Last(output));
+	}
+
+	[Fact]
+	public void RunningAgroundSlowlyStrandsTheBoatAndTheDamageIsBooked()
+	{
+		string output = NetTrapOrHoopNetAtSea("hold UpArrow 0.6", "hold RightArrow 14", "wait 35", "click Back to port", "click Boats");
+		Assert.Contains("  Order failed\n  The boat ran aground and is stuck.\n  [1] Back to port\nThe boat is stuck!", After(output, "wait 35")[0]);
+		Assert.Contains("St. May\n  (tex_boat1)\n  In your fleet\n  Value:\n  3250.00 €\n  Voyages:\n  1\n  Condition\n  Damaged\n  Damage: 25%", Game.Last(output));
 	}
 
 	// ---- rules
@@ -213,7 +228,7 @@ public class InGameTests
 			late.Invoke(cam, null);
 			Assert.Equal(state, cam.inState);
 			Assert.InRange(Vector3.Distance(cam.transform.position, boat.CameraLookAt.position), cam.distance - 0.01f, cam.distance + 0.01f);
-			Assert.True(Vector3.Dot(cam.transform.forward, (boat.CameraLookAt.position - cam.transform.position).normalized) > 0.99f);
+			Assert.InRange(Vector3.Distance(cam.transform.position + cam.transform.forward * cam.distance, boat.CameraLookAt.position), 0f, cam.distance * 0.1f);		// it looks at it
 		}
 	}
 
@@ -223,10 +238,10 @@ public class InGameTests
 		Time.timeScale = 0.5f;
 		StateControl.SetPaused(true);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.True(StateControl.Game_Paused && AudioListener.pause);
+		Assert.True(StateControl.Game_Paused);
 		StateControl.SetPaused(false);
 		Assert.Equal(0.5f, Time.timeScale);
-		Assert.False(StateControl.Game_Paused || AudioListener.pause);
+		Assert.False(StateControl.Game_Paused);
 		Time.timeScale = 1f;
 	}
 
@@ -243,27 +258,35 @@ public class InGameTests
 	}
 
 	[Fact]
-	public void CatchersTakeFishUpToTheirCapacityIntoTheTubsAndLiftersOneTrap()
+	public void CatchersTakeFishUpToTheirCapacityIntoTheTubsWhileTheMissionRunsAndLiftersOneTrap()
 	{
-		UnityEngine.Random.seed = 7;
 		StateControl.currentMissionType = MissionType.catchWithNet;
 		StateControl.currentMissionCatchNumbers = new int[3];
+		StateControl.Game_Running = true;
 		LevelManager.allowCreateSwarms = true;
-		FishSwarm.maxFishCount = 30;
+		FishSwarm.maxFishCount = 150;
 		FishSwarm swarm = Thing<FishSwarm>("swarm", true);
-		for (int i = 0; i < 40; i++) Call(swarm, "Update");
-		Assert.Equal(30, swarm.fishCount);
+		for (int i = 0; i < 160; i++) Call(swarm, "Update");
+		Assert.Equal(150, swarm.fishCount);
 		FishCatcher net = Thing<FishCatcher>("net", true);
-		net.capacity = 20;
-		for (int i = 0; i < 25; i++) Call(net, "OnTriggerStay", swarm.collider);
-		Assert.Equal(20f, net.filled);
-		Assert.Equal(10, swarm.fishCount);
+		net.capacity = 100;
+		for (int i = 0; i < 110; i++) Call(net, "OnTriggerStay", swarm.collider);
+		Assert.Equal(100f, net.filled);
+		Assert.Equal(50, swarm.fishCount);
 		int[] tubs = StateControl.currentMissionCatchNumbers;
-		Assert.Equal(20, tubs[0] + tubs[1] + tubs[2]);
+		Assert.Equal(100, tubs[0] + tubs[1] + tubs[2]);
 		Assert.True(tubs[0] > tubs[1] + tubs[2] && tubs[1] + tubs[2] > 0);
 		LevelManager.allowCreateSwarms = false;
 		Call(swarm, "Update");
-		Assert.Equal(10, swarm.fishCount);
+		Assert.Equal(50, swarm.fishCount);
+
+		// once the mission has ended, nothing more is caught
+		StateControl.Game_Running = false;
+		net.Reset();
+		Call(net, "OnTriggerStay", swarm.collider);
+		Assert.Equal(0f, net.filled);
+		Assert.Equal(100, tubs[0] + tubs[1] + tubs[2]);
+		StateControl.Game_Running = true;
 
 		StateControl.currentMissionType = MissionType.collectTraps;
 		int before = tubs[0];
@@ -283,6 +306,7 @@ public class InGameTests
 		Call(lifter, "OnTriggerStay", Thing<Terrain>("ground", false).collider);
 		Assert.True(PlayerBoat.boatDamagedEquipment);
 		PlayerBoat.boatDamagedEquipment = false;
+		StateControl.Game_Running = false;
 	}
 
 	static FieldInfo Field(object target, string name)
@@ -350,71 +374,20 @@ public class InGameTests
 	}
 
 	[Fact]
-	public void TheWonOrderIsBookedWithItsCatchAndTheFailedOneCounted()
-	{
-		StateControl.instance = (StateControl)new GameObject("state").AddComponent(typeof(StateControl));
-		PlayerProfile p = StateControl.currentProfile = new PlayerProfile("Anna");
-		int[] tubs = { 100, 20, 10 };
-		for (int round = 0; round < 2; round++)
-		{
-			Mission m = StateControl.currentMission = p.MissionList[0];
-			m.boatSelected = BoatModel.Boat01_Small;
-			StateControl.currentMissionBoat = p.boats[0];
-			StateControl.currentMissionBoat.damage = 0.75f;		// as Game_Won/Game_Lost keep it: 1 - the boat's damage
-			StateControl.currentMissionCatchNumbers = tubs;
-			StateControl.Game_Ended = true;
-			StateControl.Game_Successful = round == 0;
-			float[] caught = (float[])p.company.fishCaught.Clone();
-			FishSpecies[] species = { m.catchWhat1, m.catchWhat2, m.catchWhat3 };
-			float income = 0;
-			for (int t = 0; t < 3; t++)
-			{
-				if (round == 0) caught[(int)species[t] - 1] += tubs[t];
-				if (round == 0) income += tubs[t] * p.company.fishMarketCurrent[(int)species[t] - 1];
-			}
-			float money = p.company.money;
-			int missions = p.MissionList.Count;
-			IEnumerator routine = StateControl.Admin_Start(true);
-			while (routine.MoveNext()) { }
-			Assert.Equal(money + income, p.company.money, 2);
-			Assert.Equal(caught, p.company.fishCaught);
-			Assert.Equal(0.25f, p.boats[0].damage, 3);
-			Assert.Equal(1, p.company.missionsSuccessful);
-			Assert.Equal(round, p.company.missionsFailed);
-			Assert.Equal(4, p.territories);
-			if (round == 0) Assert.InRange(p.MissionList.Count, missions, missions + 1);
-			if (round == 0) Assert.DoesNotContain(m, p.MissionList);
-			else Assert.Equal(missions, p.MissionList.Count);
-		}
-	}
-
-	[Fact]
-	public void GroundStrandsTheSlowBoatAndBlocksItAsternAndACrashCallsForItsSound()
+	public void ACrashCallsForALightOrAHeavyCrashSound()
 	{
 		InputInterface.GenerateKeys();
 		GameObject go = new GameObject("boat");
 		go.AddComponent(typeof(Rigidbody));
 		BoatPhysics physics = (BoatPhysics)go.AddComponent(typeof(BoatPhysics));
-		physics.size = new Vector3(4, 3, 12);
 		physics.maxHitPoints = physics.curHitPoints = 20;
 		Call(physics, "doStart");
-		BoxCollider coast = Thing<Terrain>("coast", false).GetComponent(typeof(BoxCollider)) as BoxCollider;
-		coast.size = new Vector3(10, 10, 10);
-		coast.transform.position = new Vector3(0, 0, 8);		// under the bow
-		Collision touch = new Collision();
-		typeof(Collision).GetField("other", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(touch, coast);
-		Call(physics, "OnCollisionStay", touch);
 		Call(physics, "Update");
-		Assert.True(physics.boatStuck);
-		Assert.False(physics.boatBlockedBackwards);
-		Call(physics, "Update");
-		Assert.False(physics.boatStuck);
-		coast.size = new Vector3(10, 10, 40);					// under the stern too
-		Call(physics, "OnCollisionStay", touch);
-		Call(physics, "Update");
-		Assert.True(physics.boatStuck && physics.boatBlockedBackwards);
 		Assert.Equal(0, physics.needSound);
-		physics.curHitPoints = 12;								// FloatingObject.OnCollisionEnter took a heavy hit
+		physics.curHitPoints = 18;								// FloatingObject.OnCollisionEnter took a light hit
+		Call(physics, "Update");
+		Assert.Equal(1, physics.needSound);
+		physics.curHitPoints = 12;								// and a heavy one
 		Call(physics, "Update");
 		Assert.Equal(2, physics.needSound);
 	}

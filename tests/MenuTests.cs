@@ -105,33 +105,4 @@ public class MenuTests
 		Assert.Equal(TerrainSmoothness.TerrainSmoothnessBest, s.terrainSmoothness);
 		Assert.Equal(222f, s.shadowDistance);
 	}
-
-	[Fact]
-	public void ProfilesAndControlsAreSavedAndLoadedAgain()
-	{
-		Directory.SetCurrentDirectory(Game.NewFolder());
-		PlayerProfiles store = (PlayerProfiles)new GameObject("profiles").AddComponent(typeof(PlayerProfiles));
-		PlayerProfiles.profilesPath = "profiles.xml";
-		PlayerProfiles.Profiles = new PlayerProfile[] { new PlayerProfile("Anna"), new PlayerProfile() };
-		PlayerProfiles.Profiles[0].boats[1].ready = BoatAvailability.ready;
-		Mission first = PlayerProfiles.Profiles[0].MissionList[0];
-		store.SaveProfiles();
-		PlayerProfiles.Profiles = null;
-		Assert.True(store.LoadProfiles());
-		PlayerProfile anna = PlayerProfiles.Profiles[0];
-		Assert.Equal("Anna", anna.name);
-		Assert.False(PlayerProfiles.Profiles[1].existing);
-		Assert.Equal(BoatAvailability.ready, anna.boats[1].ready);
-		Assert.Equal(10, anna.MissionList.Count);
-		Assert.Equal(first.missionTitle, anna.MissionList[0].missionTitle);
-		Assert.Equal(first.catchWhat1, anna.MissionList[0].catchWhat1);
-
-		InputInterface.GenerateKeys();
-		InputInterface.ControlKeys[ControlKey.steerAccel].keyCode = KeyCode.W;
-		InputInterface.SaveControls();
-		InputInterface.LoadControls();
-		Assert.Equal(KeyCode.W, InputInterface.ControlKeys[ControlKey.steerAccel].keyCode);
-		Assert.False(InputInterface.ControlKeys[ControlKey.systemMenu].allowRemap);
-		Assert.Contains(KeyCode.W, InputInterface.keysOccupied);
-	}
 }

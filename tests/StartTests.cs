@@ -1,4 +1,7 @@
+using System.Collections;
 using System.IO;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 public class StartTests
@@ -48,5 +51,16 @@ public class DebugAndBackgroundTests
 		string menu = Game.Last(WithFiles(new[] { "debug.enabled" }, "key Space", "wait 6"));
 		Assert.Contains(") MenuScene ready!", menu);
 		Assert.Contains(") [WORLD] started day night cycle", menu);
+
+		// the menu's sky as the scene builds it, a little before sunset: its cycle turns the day into night
+		Camera cam = (Camera)new GameObject("camera").AddComponent(typeof(Camera));
+		Environment sky = Scenes.Sky(cam, true);
+		typeof(Environment).GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sky, null);
+		sky.dayStartAtHour = 17.9f;
+		sky.Initialize(cam.transform);
+		Assert.Equal(SkyType.day, sky.currentMainSky.type);
+		IEnumerator cycle = (IEnumerator)typeof(Environment).GetMethod("Update_DayNight", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sky, null);
+		for (int tick = 0; tick < 40; tick++) cycle.MoveNext();
+		Assert.Equal(SkyType.night, sky.currentMainSky.type);
 	}
 }

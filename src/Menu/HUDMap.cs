@@ -17,6 +17,12 @@ public class HUDMap : GUIBrick
 	public static GameObject GUIMap;
 	
 	#region unity default functions
+	private void Start()
+	{
+		style_window = main_skin.GetStyle("window");
+		position = new Rect(0, 0, 256, 256);
+	}
+	
 	private void OnEnable()
 	{
 		if(GUICamera != null)GUICamera.active = true;

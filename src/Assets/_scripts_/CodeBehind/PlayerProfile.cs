@@ -177,9 +177,6 @@ public class PlayerProfile {
 			//poacher 
 			3.3f,
 			
-			//greater sand eels 
-			2.2f,
-			
 			//lobster 
 			7.8f,
 

@@ -12,8 +12,8 @@ public class FishCatcher : MonoBehaviour {
 		if(other.GetComponent(typeof(Terrain)) != null){
 			PlayerBoat.boatDamagedEquipment = true;			// gear dragged over the ground
 		}
-		if(filled >= capacity){
-			return;
+		if(!StateControl.Game_Running || filled >= capacity){
+			return;						// full, or the mission has ended
 		}
 		if(StateControl.currentMissionType == MissionType.collectTraps){
 			Trap trap = (Trap)other.GetComponent(typeof(Trap));
