@@ -177,7 +177,6 @@ namespace UnityEngine
 					c.OnCloned(map);
 				}
 			GameObject root = copies[0];
-			root.name = srcGo.name + "(Clone)";
 			Transform rt = root.transform;
 			rt.parentT = null;
 			rt.localPosition = srcGo.transform.position;
@@ -325,7 +324,7 @@ namespace UnityEngine
 			r.body = body;
 			if (owner.destroyed || !owner.go.activeSelf)
 			{
-				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("no coroutine started: the object '" + owner.name + "' is not active");
 				r.handle.done = true;
 				return r.handle;
 			}

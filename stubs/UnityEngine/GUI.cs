@@ -157,12 +157,11 @@ namespace UnityEngine
 
 	public class GUIContent
 	{
-		public string text = "";
-		public Texture image;
-		public string tooltip = "";
+		internal string text = "";
+		internal Texture image;
 
 		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
-		public GUIContent(Texture image, string tooltip) { this.image = image; this.tooltip = tooltip; }
+		public GUIContent(Texture image, string tooltip) { this.image = image; }
 	}
 
 	public sealed class GUILayoutOption { }

@@ -172,7 +172,7 @@ namespace UnityEngine
 				Type t = a.GetType(className) ?? a.GetType("UnityEngine." + className);
 				if (t != null && typeof(ScriptableObject).IsAssignableFrom(t)) return (ScriptableObject)Activator.CreateInstance(t);
 			}
-			Debug.LogError("Instance of " + className + " couldn't be created because there is no script with that name.");
+			Debug.LogError("CreateInstance: there is no ScriptableObject class called " + className);
 			return null;
 		}
 	}

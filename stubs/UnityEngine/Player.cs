@@ -8,8 +8,8 @@ namespace UnityEngine
 {
 	public static class Player
 	{
-		public static float FrameTime = 1f / 30f;		// one fixed frame step of game time
-		public static float SettleTime = 0.5f;			// run after each command before the screen is printed
+		internal static float FrameTime = 1f / 30f;		// one fixed frame step of game time
+		internal static float SettleTime = 0.5f;			// run after each command before the screen is printed
 
 		internal class SceneInfo
 		{
@@ -36,8 +36,8 @@ namespace UnityEngine
 		// a prefab template: copied by Instantiate, never woken up, updated or unloaded itself
 		public static void Prefab(GameObject template) { Engine.MarkPrefab(template); }
 
-		public static bool Running { get { return Engine.playing && !Engine.quit; } }
-		public static string Screen { get { return GUIScreen.notice == null ? GUIScreen.last : GUIScreen.notice + "\n" + GUIScreen.last; } }
+		internal static bool Running { get { return Engine.playing && !Engine.quit; } }
+		internal static string Screen { get { return GUIScreen.notice == null ? GUIScreen.last : GUIScreen.notice + "\n" + GUIScreen.last; } }
 
 		public static void Start(int scene)
 		{
@@ -46,7 +46,7 @@ namespace UnityEngine
 			Wait(SettleTime);
 		}
 
-		public static void Wait(float seconds)
+		internal static void Wait(float seconds)
 		{
 			int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
 			for (int i = 0; i < frames && !Engine.quit; i++) Engine.Frame();
@@ -63,16 +63,16 @@ namespace UnityEngine
 			Wait(SettleTime);
 		}
 
-		public static void Click(string text) { Act(ControlKind.Press, text, 0, null); }
-		public static void Click(int number) { Act(ControlKind.Press, null, number, null); }
-		public static void Type(string text) { Act(ControlKind.Type, null, 0, text); }
-		public static void Type(int number, string text) { Act(ControlKind.Type, null, number, text); }
-		public static void Slide(int number, float value) { Act(ControlKind.Slide, null, number, value.ToString(CultureInfo.InvariantCulture)); }
-		public static void Press(KeyCode key) { Input.Press(key, 0f); Wait(SettleTime); }
-		public static void Hold(KeyCode key, float seconds) { Input.Press(key, seconds); Wait(seconds + SettleTime); }
+		internal static void Click(string text) { Act(ControlKind.Press, text, 0, null); }
+		internal static void Click(int number) { Act(ControlKind.Press, null, number, null); }
+		internal static void Type(string text) { Act(ControlKind.Type, null, 0, text); }
+		internal static void Type(int number, string text) { Act(ControlKind.Type, null, number, text); }
+		internal static void Slide(int number, float value) { Act(ControlKind.Slide, null, number, value.ToString(CultureInfo.InvariantCulture)); }
+		internal static void Press(KeyCode key) { Input.Press(key, 0f); Wait(SettleTime); }
+		internal static void Hold(KeyCode key, float seconds) { Input.Press(key, seconds); Wait(seconds + SettleTime); }
 
 		// one command line as a player types it; returns the screen
-		public static string Command(string line)
+		internal static string Command(string line)
 		{
 			GUIScreen.notice = null;
 			string[] words = line.Trim().Split(new char[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);

@@ -16,9 +16,9 @@ namespace UnityEngine
 
 		public static void LoadLevel(int index)
 		{
-			// like Unity: a level not in the build is an error in the log, and the current scene stays
+			// a scene the host has not registered is an error in the log, and the current scene stays
 			if (Player.Scene(index) != null) Engine.levelToLoad = index;
-			else Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings.");
+			else Debug.LogError("LoadLevel: no scene " + index + " is registered; the current scene stays");
 		}
 		public static void Quit() { Engine.quit = true; }
 	}
@@ -84,9 +84,9 @@ namespace UnityEngine
 
 	public struct Resolution
 	{
-		public int width { get; set; }
-		public int height { get; set; }
-		public int refreshRate { get; set; }
+		public int width { get; internal set; }
+		public int height { get; internal set; }
+		public int refreshRate { get; internal set; }
 	}
 
 	public sealed class Screen
