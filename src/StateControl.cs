@@ -129,6 +129,9 @@ public class StateControl : MonoBehaviour {
 				break;
 			case EngineStartMode.CurrentSceneGame:
 				DebugConsole.Log("[STATE] EngineStartMode: CurrentSceneGame");					// hurry to start what is in the scene
+				if(!PlayerProfiles.Profiles[0].existing){
+					PlayerProfiles.Profiles[0]	= new PlayerProfile("DebugPlayer");
+				}
 				ActivateProfile(0);
 				StartCoroutine(Game_Start(GameMode.ModeDebug));									// starts current scene in debug mode
 				break;
@@ -440,9 +443,11 @@ public class StateControl : MonoBehaviour {
 				// control win condition fulfilled
 				if(currentMission.currentAmount >= currentMission.targetAmount){					// call Game_Won
 					instance.StartCoroutine(Game_Won());
+					yield break;														// needs to stop itself
 				}else{
 					if(instance._Debug_Win){
 						instance.StartCoroutine(Game_Won());
+						yield break;
 					}
 				}
 

@@ -245,6 +245,19 @@ public class InGameTests
 		Time.timeScale = 1f;
 	}
 
+	[Fact]
+	public void AFilledOrderIsWonOnce()
+	{
+		InputInterface.GenerateKeys();
+		StateControl.instance = (StateControl)new GameObject("state").AddComponent(typeof(StateControl));
+		StateControl.currentMission = (Mission)ScriptableObject.CreateInstance("Mission");
+		StateControl.currentMission.targetAmount = StateControl.currentMission.currentAmount = 200;
+		StateControl.Game_Running = true;
+		StateControl.Game_Paused = false;
+		Assert.False(StateControl.Game_Update().MoveNext());		// Game_Won is started, and no more each frame until it ends the mission
+		StateControl.Game_Running = false;
+	}
+
 	static object Call(object target, string method, params object[] args)
 	{
 		return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args.Length == 0 ? null : args);

@@ -63,6 +63,9 @@ public class MenuTests
 		Assert.Contains("<definedQualityLevel>Fastest</definedQualityLevel>", xml);
 		Assert.Contains("<volume_sound>30</volume_sound>", xml);
 		Assert.Contains("Quality: Fastest", Game.Last(Game.Play(dir, "key Space", "click Settings")));
+		// an own quality level keeps its options at the next start
+		Game.Play(dir, "key Space", "click Settings", "click Custom", "click Back");
+		Assert.Contains("Water: Simple", Game.Last(Game.Play(dir, "key Space", "click Settings")));
 	}
 
 	[Fact]
@@ -102,7 +105,7 @@ public class MenuTests
 		s.shadowDistance = 222f;
 		SettingsManager.setQualityLevel(QualityLevel.Fast, true);
 		Assert.True(s.isOwnQualityLevel);
-		Assert.Equal(TerrainSmoothness.TerrainSmoothnessBest, s.terrainSmoothness);
+		Assert.Equal(TerrainSmoothness.TerrainSmoothnessHigher, s.terrainSmoothness);
 		Assert.Equal(222f, s.shadowDistance);
 	}
 }

@@ -18,6 +18,11 @@ public class StartTests
 		Assert.Contains("Exit", menu);
 		Assert.True(File.Exists(Path.Combine(dir, "settings.xml")));
 		Assert.True(File.Exists(Path.Combine(dir, "controls.xml")));
+
+		// a settings file cut off (a crash while writing it) leaves the defaults, and the program still starts
+		string settings = Path.Combine(dir, "settings.xml");
+		File.WriteAllText(settings, File.ReadAllText(settings).Substring(0, 100));
+		Assert.Contains("[1] Play", Game.Last(Game.Play(dir, "key Space")));
 	}
 }
 

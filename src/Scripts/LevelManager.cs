@@ -223,10 +223,10 @@ public class LevelManager : MonoBehaviour
 		
 		MapMoveBounds.isTrigger = true;
 		MapMoveBounds.size = MapMoveBounds.gameObject.transform.localScale;
+		movementFailtBounds = MapMoveBounds.bounds;
 		MapMoveBounds.gameObject.active = false;
 
 
-		movementFailtBounds = MapMoveBounds.bounds;
 
 
 		#region oceanadaption
@@ -403,7 +403,8 @@ public class LevelManager : MonoBehaviour
 		// #########################################################################
 		
 		// create crew for mission
-		Player.createCrew( StateControl.currentProfile.getNeedCrewNumber(StateControl.currentMission.boatSelected) );
+		if (StateControl.currentProfile != null)
+			Player.createCrew( StateControl.currentProfile.getNeedCrewNumber(StateControl.currentMission.boatSelected) );
 		
 		// setup cockpit stuff for Controls
 		Player.SetupCamera();

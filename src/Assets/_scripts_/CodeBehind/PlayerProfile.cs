@@ -328,10 +328,10 @@ public class PlayerProfile {
 		}
 		
 		result[2] = (FishSpecies)System.Enum.ToObject(typeof(FishSpecies),Random.Range(1,16));
-		if(result[2] == result[1]){
+		if(result[2] == result[1] || result[2] == result[0]){
 			result[2] = (FishSpecies)System.Enum.ToObject(typeof(FishSpecies),Random.Range(1,16));
 		}
-		if(result[2] == result[1]){
+		if(result[2] == result[1] || result[2] == result[0]){
 			result[2] = (FishSpecies)System.Enum.ToObject(typeof(FishSpecies),Random.Range(1,16));
 		}
 		return result;

@@ -76,8 +76,13 @@ public class  SettingsManager : MonoBehaviour{
 		
 		XmlTextReader myXmlReader = new XmlTextReader(myFileStream);
 		myXmlReader.XmlResolver = null;
-		settings = (Settings) mySerializer.Deserialize(myXmlReader);
-		myXmlReader.Close();
+		try{
+			settings = (Settings) mySerializer.Deserialize(myXmlReader);
+		}catch(InvalidOperationException){
+			// a broken or cut off file: the default settings stay
+		}finally{
+			myXmlReader.Close();
+		}
 	}
 	
 	void Awake(){
@@ -165,6 +170,12 @@ public class  SettingsManager : MonoBehaviour{
 			settings.shadowDistance = settings.baseShadowDistances[((int)QualitySettings.currentLevel)];
 		}
 		
+		QualitySettings.shadowDistance = settings.shadowDistance;
+		
+		if(isown){
+			return;
+		}
+		
 		settings.usePixelLight = true;
 		settings.animatedFish = true;
 		settings.usePostprocess = true;
@@ -180,12 +191,6 @@ public class  SettingsManager : MonoBehaviour{
 
 		settings.waterMode = WaterMode.WaterModeRefractive;
 
-		QualitySettings.shadowDistance = settings.shadowDistance;
-		
-		if(isown){
-			return;
-		}
-		
 		if(level < QualityLevel.Fantastic){
 			settings.terrainSmoothness = TerrainSmoothness.TerrainSmoothnessHigher;
 			settings.useHighQualityMenu = false;

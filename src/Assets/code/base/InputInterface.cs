@@ -112,21 +112,30 @@ public class InputInterface : MonoBehaviour
 
 		FileStream f = new FileStream(Filename, FileMode.Open);
 
-		TextReader tr = new StreamReader(f);
-
-		int countKeys = Convert.ToInt32(tr.ReadLine());
-
-		for (int i = 0; i < countKeys; i++)
+		try
 		{
-			int control = Convert.ToInt32(tr.ReadLine());
-			int keycode = Convert.ToInt32(tr.ReadLine());
-			bool allowedRemap = tr.ReadLine().Contains("True");
+			TextReader tr = new StreamReader(f);
+
+			int countKeys = int.Parse(tr.ReadLine());
+
+			for (int i = 0; i < countKeys; i++)
+			{
+				int control = Convert.ToInt32(tr.ReadLine());
+				int keycode = Convert.ToInt32(tr.ReadLine());
+				bool allowedRemap = tr.ReadLine().Contains("True");
 
 
-			ControlKeys.Add((ControlKey)Enum.ToObject(typeof(ControlKey), control), new KeyMapping((KeyCode)Enum.ToObject(typeof(KeyCode), keycode), allowedRemap, true));
+				ControlKeys.Add((ControlKey)Enum.ToObject(typeof(ControlKey), control), new KeyMapping((KeyCode)Enum.ToObject(typeof(KeyCode), keycode), allowedRemap, true));
+			}
 		}
-
-		f.Close();
+		catch (Exception)	// a cut off or broken file: the default keys
+		{
+			GenerateKeys();
+		}
+		finally
+		{
+			f.Close();
+		}
 	}
 
 	void Awake()
