@@ -118,7 +118,7 @@ public class AdminTests
 		foreach (Match m in prices)
 		{
 			int change = decimal.Parse(m.Groups[1].Value).CompareTo(decimal.Parse(m.Groups[4].Value));
-			if (change != 0) Assert.Equal(change > 0 ? "green" : "red", m.Groups[3].Value);
+			if (change != 0) Assert.Equal(change > 0 ? "red" : "green", m.Groups[3].Value);		// as the legend: lower green, higher red
 		}
 		Assert.Contains("Cod\n  [7] (tex_fish1)", screen);
 		foreach (int price in new[] { 1, 4 })

@@ -75,8 +75,9 @@ public class InGameTests
 		Dictionary<string, string> orders = Company(out dir);
 		List<string> commands = new List<string>(Anna);
 		foreach (string order in orders.Values)
-			commands.AddRange(With(Sail(order), "key Escape", "click Exit mission", "click Return to port", "click Missions", "click All fishing grounds"));
-		List<string> screens = After(Game.Play(dir, commands.ToArray()), "wait 2");
+			commands.AddRange(With(Sail(order), "key Space", "key Escape", "click Exit mission", "click Return to port", "click Missions", "click All fishing grounds"));
+		string output = Game.Play(dir, commands.ToArray());
+		List<string> screens = After(output, "wait 2");
 		Dictionary<string, string[]> shows = new Dictionary<string, string[]>();
 		shows["Net fishing"] = new[] { "Net fishing\n  Goal: catch ", "Small net\n  Order\n(hud_amount_nets)\n0 / 300 kg", "  0 kg\n  0 kg\n  (hud_arm_left_in)\n  (hud_arm_right_in)" };
 		shows["Surface line"] = new[] { "Surface line fishing\n  Goal: catch ", "(hud_surfaceline)\nSurface line 0 / 600 kg" };
@@ -92,6 +93,7 @@ public class InGameTests
 			Assert.Contains("[1] Cast off!", screen);
 			Assert.Contains("Cast off! Good fishing.", screen);
 			foreach (string part in shows[kind]) Assert.Contains(part, screen);
+			Assert.Contains("  Sea chart\n", After(output, "key Space")[n]);		// each mission's first Space opens the big map ([0] skipped the intro)
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -43,6 +44,9 @@ public class DebugAndBackgroundTests
 		Assert.Contains("[10] Arkona Basin", missions);
 		Assert.Equal(11, System.Text.RegularExpressions.Regex.Matches(missions, @"\] (Net fishing|Surface line|Traps|Hoop net|Ground line)").Count);
 		Assert.DoesNotContain("FPS:", Game.Last(Game.Play(Game.NewFolder(), "key Space")));
+		List<string> frames = new List<string> { "key Space" };
+		frames.AddRange(System.Linq.Enumerable.Repeat("wait 0.03", 30));		// a screen each frame: one of them ends an fps interval
+		Assert.DoesNotContain("FPS: NaN", WithFiles(new[] { "debug.enabled" }, frames.ToArray()));
 	}
 
 	[Fact]

@@ -175,14 +175,17 @@ public class GUIInterface : MonoBehaviour
 	static public void Admin_Hide ()
 	{
 		DebugConsole.Log ("[STATE] Admin_Hide");
-		HideBrick(new string[] {"admin_main", "admin_missions", "admin_stats", "admin_crew", "admin_boats", "admin_exit"});
+		HideBrick(new string[] {"admin_main", "admin_missions", "admin_stats", "admin_crew", "admin_boats", "admin_market", "admin_exit"});
 	}
 	
 	static public void HUD_Show_Basic ()
 	{
 		DebugConsole.Log ("[STATE] HUD_Show");
 		if (!Hud_Basic)
+		{
 			ShowBrick(new string[] {"hud_main", "hud_equipment", "hud_status"});
+			Hud_Status = true;
+		}
 		if (!Hud_Map)
 			ShowBrick("hud_map");
 		Hud_Map = true;
@@ -281,6 +284,8 @@ public class GUIInterface : MonoBehaviour
 		HideBrick(new string[] {"hud_main", "hud_map", "hud_mapall", "hud_equipment", "hud_mission", "hud_status"});
 		Hud_Basic = false;
 		Hud_Map = false;
+		Hud_BigMap = false;
+		Hud_Status = false;
 		Hud_Mission = false;
 	}
 	

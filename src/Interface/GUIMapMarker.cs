@@ -18,7 +18,7 @@ public class GUIMapMarker : MonoBehaviour
 
 	void Update ()
 	{
-		if (manualAttachment && attached == null) return;
+		if (attached == null) return;
 		
 		this.transform.position = new Vector3 (attached.position.x, LevelManager.OceanWaterY + 1, attached.position.z);
 		

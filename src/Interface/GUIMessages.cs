@@ -84,6 +84,7 @@ public class GUIMessages : GUIBrick
 				if (cMsg.lifetime <= 0)
 				{
 					Messages.Remove(cMsg);
+					i --;
 				}
 			}
 		}

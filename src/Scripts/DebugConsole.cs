@@ -116,8 +116,8 @@ public class DebugConsole : GUIBrick {
 		
 		if( fps_timeleft <= 0.0 ) {
 			fps_timeleft = fps_updateInterval;
-			fps_accum	= 0;
-			fps_frames 	= 0;
+			fps_accum	= Time.timeScale / Time.deltaTime;		// the next interval starts with this frame, so OnGUI never shows 0/0
+			fps_frames 	= 1;
 		}
 		
 		
@@ -130,6 +130,7 @@ public class DebugConsole : GUIBrick {
 				message.fading = Mathf.Min (message.lifetime, 1f);	// no above 100%
 				if (message.lifetime <= 0) {
 					Messages.Remove (message);
+					i--;
 				}
 			}
 		}

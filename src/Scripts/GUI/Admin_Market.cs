@@ -54,11 +54,11 @@ public class AdminMarket : GUIBrick
 
         if (profile.company.fishMarketCurrent[id - 1] > profile.company.fishMarketLast[id - 1])
         {
-            currentstyle = styleContent_green;
+            currentstyle = styleContent_red;
         }
         else if (profile.company.fishMarketCurrent[id - 1] < profile.company.fishMarketLast[id - 1])
         {
-            currentstyle = styleContent_red;
+            currentstyle = styleContent_green;
         }
         else
         {

@@ -124,7 +124,8 @@ public class HUDEquipment : GUIBrick
 		hud_catchamount = Localization.GetLocString("hud_catchamount");
 		hud_missionamount = Localization.GetLocString("hud_missionamount");
 		
-		rects = new Rect[5];
+		if (rects == null || rects.Length == 0)
+			rects = new Rect[5];
 	}
 	void Update()
 	{

@@ -243,8 +243,8 @@ public class MenuSettings : GUIBrick
 		GUILayout.BeginVertical(styleBoxResolution);
 			GUILayout.Label(Localization.GetLocString("SettingsResolution") + ": ", styleControlLabel);
 			GUILayout.Space(4);
-			GUILayout.MaxHeight(50);
-			scrollPosition = GUILayout.BeginScrollView(scrollPosition, false, true);
+			GUILayoutOption scrollHeight = GUILayout.MaxHeight(50);
+			scrollPosition = GUILayout.BeginScrollView(scrollPosition, false, true, scrollHeight);
 			if(!Application.isEditor)
 			{
 				foreach(Resolution res in Screen.resolutions)	
