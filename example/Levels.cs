@@ -123,7 +123,7 @@ static class Levels
 		Add<BoxCollider>(terrain).size = new Vector3(40, 30, 80);
 		GameObject harbour = Go("Harbour", level.LevelObjects, new Vector3(100, 5, -140));
 		Add<MeshRenderer>(Go("Pier", harbour));
-		Add<Clipzone>(harbour)._visible = true;
+		Add<Clipzone>(harbour);
 		GameObject lamp = Go("HarbourLamp", harbour, new Vector3(0, 6, 0));
 		Add<Light>(lamp).range = 25f;
 		Add<LensFlare>(lamp);

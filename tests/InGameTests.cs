@@ -217,6 +217,7 @@ public class InGameTests
 		cam.Player = boat;
 		boat.CameraLookAt = new GameObject("lookat").transform;
 		boat.CameraLookAt.position = new Vector3(10, 2, 30);
+		boat.CameraLookAt.rotation = boat.transform.rotation = Quaternion.Euler(0, 90, 0);		// the boat heads east
 		boat.CockpitGlassIn = new GameObject("in");
 		boat.CockpitGlassOut = new GameObject("out");
 		boat.SetupCamera();
@@ -225,11 +226,25 @@ public class InGameTests
 		{
 			cam.SetState(state);
 			cam.distance = cam.distance_new;
+			cam.rotation_X = cam.rotation_new_X;
 			late.Invoke(cam, null);
 			Assert.Equal(state, cam.inState);
 			Assert.InRange(Vector3.Distance(cam.transform.position, boat.CameraLookAt.position), cam.distance - 0.01f, cam.distance + 0.01f);
 			Assert.InRange(Vector3.Distance(cam.transform.position + cam.transform.forward * cam.distance, boat.CameraLookAt.position), 0f, cam.distance * 0.1f);		// it looks at it
+			if (state == CameraState.game_follow || state == CameraState.game_back)
+				Assert.True(cam.transform.position.x < 10f - cam.distance * 0.5f, state + " camera is not astern");
 		}
+		cam.lookAtObjects[(int)CameraState.game_ego] = boat.CameraLookAt.gameObject;		// first person: from behind the captain's eye, ahead
+		cam.SetState(CameraState.game_ego);
+		cam.distance = cam.distance_new;
+		late.Invoke(cam, null);
+		Assert.True(cam.transform.position.x < 10f - cam.distance * 0.5f, "first person camera does not look ahead");
+
+		// with no boat the camera stays the free debug camera
+		CameraControl free = (CameraControl)new GameObject("free").AddComponent(typeof(CameraControl));
+		free.mainCam = free.skyCam = (Camera)free.gameObject.AddComponent(typeof(Camera));
+		free.Initialize(CameraState.game_outside);
+		Assert.Equal(CameraState.debug, free.inState);
 	}
 
 	[Fact]
@@ -382,13 +397,14 @@ public class InGameTests
 		BoatPhysics physics = (BoatPhysics)go.AddComponent(typeof(BoatPhysics));
 		physics.maxHitPoints = physics.curHitPoints = 20;
 		Call(physics, "doStart");
-		Call(physics, "Update");
+		Call(physics, "FixedUpdate");
 		Assert.Equal(0, physics.needSound);
 		physics.curHitPoints = 18;								// FloatingObject.OnCollisionEnter took a light hit
-		Call(physics, "Update");
+		Call(physics, "FixedUpdate");
 		Assert.Equal(1, physics.needSound);
 		physics.curHitPoints = 12;								// and a heavy one
-		Call(physics, "Update");
+		Call(physics, "FixedUpdate");
 		Assert.Equal(2, physics.needSound);
+		Assert.Null(typeof(BoatPhysics).GetMethod("Update", BindingFlags.NonPublic | BindingFlags.Instance));		// thrust, rudder and ground contact go by the physics step, not by the frame rate
 	}
 }

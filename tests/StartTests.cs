@@ -57,8 +57,13 @@ public class DebugAndBackgroundTests
 		Environment sky = Scenes.Sky(cam, true);
 		typeof(Environment).GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sky, null);
 		sky.dayStartAtHour = 17.9f;
-		sky.Initialize(cam.transform);
-		Assert.Equal(SkyType.day, sky.currentMainSky.type);
+		sky.Skies = new AssetSkies[] { sky.Skies[0], sky.Skies[1], sky.Skies[2] };		// a day, a night and a dawn sky: a random start past the day sky still finds it
+		for (int i = 0; i < 20; i++)
+		{
+			sky.daySeconds = 0;
+			sky.Initialize(cam.transform);
+			Assert.Equal(SkyType.day, sky.currentMainSky.type);
+		}
 		IEnumerator cycle = (IEnumerator)typeof(Environment).GetMethod("Update_DayNight", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sky, null);
 		for (int tick = 0; tick < 40; tick++) cycle.MoveNext();
 		Assert.Equal(SkyType.night, sky.currentMainSky.type);

@@ -46,7 +46,7 @@ public class FloatingObject : MonoBehaviour {
 	}
 	
 	
-	void FixedUpdate () {
+	protected virtual void FixedUpdate () {
 	
 		// Volume changes with damage of object!
 		if(curHitPoints == 0) { 					// change volume if object is damaged

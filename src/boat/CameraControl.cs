@@ -113,7 +113,7 @@ public class CameraControl : MonoBehaviour {
 
         if (Input.GetMouseButton(0))
         {
-            transform.Translate(Input.GetAxis("Mouse X") * speed_X * facMovement, Input.GetAxis("Mouse Y") * speed_X * facMovement, 0);
+            transform.Translate(Input.GetAxis("Mouse X") * speed_X * facMovement, Input.GetAxis("Mouse Y") * speed_Y * facMovement, 0);
 
         }
         transform.Translate(0, 0, Input.GetAxis("Mouse ScrollWheel") * speed_X * facZoom);
@@ -274,7 +274,7 @@ public class CameraControl : MonoBehaviour {
 		minimum_Y=-20.0f;
 		maximum_Y=55.0f;
 
-        ini_rotation_X = Player.transform.rotation.eulerAngles.y;
+        ini_rotation_X = 0.0f;
         ini_rotation_Y = 0.0f;
 		
 		rotation_X=ini_rotation_X;
@@ -329,7 +329,7 @@ public class CameraControl : MonoBehaviour {
         maximum_Y = 50.0f;
 
 	        
-		ini_rotation_X = lookAtObjects[(int)inState].transform.rotation.eulerAngles.y;
+		ini_rotation_X = 0.0f;
         ini_rotation_Y = 25.0f;
 		
 		rotation_new_X = ini_rotation_X;
@@ -378,7 +378,7 @@ public class CameraControl : MonoBehaviour {
 		minimum_Y=5.0f;
         maximum_Y = 15.0f;
 		
-		ini_rotation_X = lookAtObjects[(int)inState].transform.rotation.eulerAngles.y;
+		ini_rotation_X = 0.0f;
         ini_rotation_Y = 15.0f;
 		
 		rotation_new_X = ini_rotation_X;
@@ -422,7 +422,7 @@ public class CameraControl : MonoBehaviour {
 			return;
 		}
 		lastState = inState;
-		inState = cstate;
+		inState = msgState = cstate;
 		switch(inState)
 		{
 		case CameraState.debug:
@@ -470,7 +470,7 @@ public class CameraControl : MonoBehaviour {
         originalRotation = Quaternion.identity;
 
         if (Player==null)
-            inState = CameraState.debug;
+            state = CameraState.debug;
 
         SetState(state);
 

@@ -45,7 +45,8 @@ public class BoatPhysics : FloatingObject {
 		motorSound = engine;
 	}
 
-	void Update() {
+	protected override void FixedUpdate() {
+		base.FixedUpdate();
 		// the throttle lever stays where the keys put it; the rudder comes back when they let go
 		float turn = 0f;
 		if(!flag_drive_allowed){

@@ -653,7 +653,7 @@ public class PlayerBoat : MonoBehaviour {
 				case EquipmentType.largeHoopNet: this.BackEquipment = EquipmentControl.createHoopNet(EquipmentType.largeHoopNet,  this.BackAnchor.transform); break;
 			}
 			string_equipment = HUDEquipment.SetEquipmentString(this.BackType);
-			HUDStatus.SetEquipmentString(this.SideType);
+			HUDStatus.SetEquipmentString(this.BackType);
 			this.hasBackEquipment = true;
 		}
 		if(this.hasSideNets)

@@ -42,15 +42,15 @@ public class Clipzone : MonoBehaviour{
         if(StateControl.instance.currentCamera != null)
             distance = Vector3.Distance(transform.position, StateControl.instance.currentCamera.transform.position);
 
-        visible = (distance < clipDistance);
-
         renderers = GetComponentsInChildren(typeof(Renderer));
+
+        visible = (distance < clipDistance);
 
         DebugConsole.Log("Zone ini complete: "+this.gameObject.name);
 
         ini = true;
         bounds.x = transform.position.x;
-        bounds.y = transform.position.y;
+        bounds.y = transform.position.z;
         _clipDistance = clipDistance;
     }
     // Update is called once per frame
@@ -69,7 +69,7 @@ public class Clipzone : MonoBehaviour{
             return;
         }
 
-        visible = ((distance < _clipDistance) == true) || bounds.Contains(Camera.mainCamera.transform.position);
+        visible = ((distance < _clipDistance) == true) || bounds.Contains(new Vector2(Camera.mainCamera.transform.position.x, Camera.mainCamera.transform.position.z));
     }
     void OnDrawGizmos(){
         Gizmos.color = Color.yellow;

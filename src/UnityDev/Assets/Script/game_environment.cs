@@ -118,7 +118,7 @@ public class Environment : MonoBehaviour
 	void Sky_Set(SkyType type, bool formain)
 	{
 		current_sky_id = UnityEngine.Random.Range(0, Skies.Length);
-		for(int i = current_sky_id; i < Skies.Length; i++)
+		for(int n = 0, i = current_sky_id; n < Skies.Length; n++, i = (i + 1) % Skies.Length)
 		{
 			if (Skies[i].type == type)
 			{
