@@ -37,14 +37,15 @@ public class InGameTests
 		return new[] { "click " + order, "click " + (order.StartsWith("Ground line") ? "Elizabeth" : "St. May"), "click Cast off", "wait 2" };
 	}
 
-	// a net, trap or hoop-net order of a new company at sea with the St. May, then the commands
-	// (a trailing line may fill a small order on the way to the coast)
-	static string NetTrapOrHoopNetAtSea(params string[] commands)
+	// a net or trap order of a new company at sea with the St. May, then the commands
+	// (a trailing line or hoop net may fill a small order on the way to the coast)
+	static string NetOrTrapAtSea(params string[] commands)
 	{
 		string dir;
-		Dictionary<string, string> orders = Company(out dir, "Net fishing", "Traps", "Hoop net");
+		Dictionary<string, string> orders = Company(out dir, "Net fishing", "Traps");
 		orders.Remove("Ground line");
 		orders.Remove("Surface line");
+		orders.Remove("Hoop net");
 		return Game.Play(dir, With(Anna, With(Sail(new List<string>(orders.Values)[0]), With(new[] { "click Cast off!" }, commands))));
 	}
 
@@ -163,7 +164,7 @@ public class InGameTests
 	[Fact]
 	public void CrashingIntoTheCoastSinksTheBoatAndTheLostOrderIsBooked()
 	{
-		string output = NetTrapOrHoopNetAtSea("hold UpArrow 2", "hold RightArrow 4", "wait 6", "wait 12", "click Back to port", "click Boats");
+		string output = NetOrTrapAtSea("hold UpArrow 2", "hold RightArrow 4", "wait 6", "wait 12", "click Back to port", "click Boats");
 		Assert.Contains("Damage: 100%", After(output, "wait 12")[0]);
 		Assert.Contains("  Order failed\n  The boat has sunk.\n  [1] Back to port", After(output, "wait 12")[0]);
 		Assert.Contains("Missions\n  1\n  Successful\n  0\n  Failed\n  1\n  Boats sunk\n  1", After(output, "click Back to port")[0]);
@@ -173,7 +174,7 @@ public class InGameTests
 	[Fact]
 	public void RunningAgroundSlowlyStrandsTheBoatAndTheDamageIsBooked()
 	{
-		string output = NetTrapOrHoopNetAtSea("hold UpArrow 0.6", "hold RightArrow 14", "wait 35", "click Back to port", "click Boats");
+		string output = NetOrTrapAtSea("hold UpArrow 0.6", "hold RightArrow 14", "wait 35", "click Back to port", "click Boats");
 		Assert.Contains("  Order failed\n  The boat ran aground and is stuck.\n  [1] Back to port\nThe boat is stuck!", After(output, "wait 35")[0]);
 		Assert.Contains("St. May\n  (tex_boat1)\n  In your fleet\n  Value:\n  3250.00 €\n  Voyages:\n  1\n  Condition\n  Damaged\n  Damage: 25%", Game.Last(output));
 	}
