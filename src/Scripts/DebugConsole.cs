@@ -111,14 +111,14 @@ public class DebugConsole : GUIBrick {
 	
 	void Update() {
 		fps_timeleft -= Time.deltaTime;
+		
+		if( fps_timeleft <= 0.0 ) {			// the next interval starts with this frame, so OnGUI never shows 0/0
+			fps_timeleft = fps_updateInterval;
+			fps_accum	= 0;
+			fps_frames 	= 0;
+		}
 		fps_accum += Time.timeScale / Time.deltaTime;
 		++fps_frames;
-		
-		if( fps_timeleft <= 0.0 ) {
-			fps_timeleft = fps_updateInterval;
-			fps_accum	= Time.timeScale / Time.deltaTime;		// the next interval starts with this frame, so OnGUI never shows 0/0
-			fps_frames 	= 1;
-		}
 		
 		
 		

@@ -227,8 +227,6 @@ public class LevelManager : MonoBehaviour
 		MapMoveBounds.gameObject.active = false;
 
 
-
-
 		#region oceanadaption
 		if (thisLevel == 1 || thisLevel == 7 || thisLevel == 11)
 		{

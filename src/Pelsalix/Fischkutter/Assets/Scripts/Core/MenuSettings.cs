@@ -243,8 +243,7 @@ public class MenuSettings : GUIBrick
 		GUILayout.BeginVertical(styleBoxResolution);
 			GUILayout.Label(Localization.GetLocString("SettingsResolution") + ": ", styleControlLabel);
 			GUILayout.Space(4);
-			GUILayoutOption scrollHeight = GUILayout.MaxHeight(50);
-			scrollPosition = GUILayout.BeginScrollView(scrollPosition, false, true, scrollHeight);
+			scrollPosition = GUILayout.BeginScrollView(scrollPosition, false, true, GUILayout.MaxHeight(50));
 			if(!Application.isEditor)
 			{
 				foreach(Resolution res in Screen.resolutions)	
