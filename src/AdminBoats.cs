@@ -66,15 +66,15 @@ public class AdminBoats : GUIBrick
 		if (functionActive) yield break;
 		GUIInterface.SndClick();
 		functionActive = true;
-		float num = profile.boats[id].price * 0.4f;
-		string messageA = string.Format(Localization.GetLocString("msg_lift_boat"), profile.boats[id].name, Localization.GetCurrency(num));
+		float cost = profile.boats[id].price * 0.4f;
+		string messageA = string.Format(Localization.GetLocString("msg_lift_boat"), profile.boats[id].name, Localization.GetCurrency(cost));
 		string buttonA = Localization.GetLocString("default_yes");
 		string buttonB = Localization.GetLocString("default_no");
 		yield return StartCoroutine(AdminMessage.Show(Localization.GetLocString("msg_title_boat_lift"), messageA, buttonB, buttonA));
-		if (AdminMessage.result == 1 && profile.checkMoney(num))
+		if (AdminMessage.result == 1 && profile.checkMoney(cost))
 		{
-			profile.company.money -= num;
-			profile.company.moneySpent += num;
+			profile.company.money -= cost;
+			profile.company.moneySpent += cost;
 			profile.boats[id].ready = BoatAvailability.ready;
 			profile.boats[id].damage = 100f;
 			GUIMessages.Message_Display(string.Format(Localization.GetLocString("msg_boat_lifted"), profile.boats[id].name));
@@ -88,14 +88,14 @@ public class AdminBoats : GUIBrick
 		if (functionActive) yield break;
 		GUIInterface.SndClick();
 		functionActive = true;
-		float num = profile.boats[id].price;
-		string messageA = string.Format(Localization.GetLocString("msg_buy_boat"), profile.boats[id].name, Localization.GetCurrency(num));
+		float cost = profile.boats[id].price;
+		string messageA = string.Format(Localization.GetLocString("msg_buy_boat"), profile.boats[id].name, Localization.GetCurrency(cost));
 		string buttonA = Localization.GetLocString("default_yes");
 		string buttonB = Localization.GetLocString("default_no");
 		yield return StartCoroutine(AdminMessage.Show(Localization.GetLocString("msg_title_boat_buy"), messageA, buttonB, buttonA));
-		if (AdminMessage.result == 1 && profile.checkMoney(num))
+		if (AdminMessage.result == 1 && profile.checkMoney(cost))
 		{
-			profile.company.moneySpent += num;
+			profile.company.moneySpent += cost;
 			profile.company.money -= profile.boats[id].price;
 			profile.boats[id].ready = BoatAvailability.ready;
 			profile.boats[id].damage = 0f;
@@ -111,15 +111,15 @@ public class AdminBoats : GUIBrick
 
 		GUIInterface.SndClick();
 		functionActive = true;
-		float num = profile.boats[id].price * Mathf.Min(0.25f * profile.boats[id].damage, 0.5f);
-		string messageA = string.Format(Localization.GetLocString("msg_repair_boat"), profile.boats[id].name, Localization.GetCurrency(num));
+		float cost = profile.boats[id].price * Mathf.Min(0.25f * profile.boats[id].damage, 0.5f);
+		string messageA = string.Format(Localization.GetLocString("msg_repair_boat"), profile.boats[id].name, Localization.GetCurrency(cost));
 		string buttonA = Localization.GetLocString("default_yes");
 		string buttonB = Localization.GetLocString("default_no");
 		yield return StartCoroutine(AdminMessage.Show(Localization.GetLocString("msg_title_boat_repair"), messageA, buttonB, buttonA));
-		if (AdminMessage.result == 1 && profile.checkMoney(num))
+		if (AdminMessage.result == 1 && profile.checkMoney(cost))
 		{
-			profile.company.moneySpent += num;
-			profile.company.money -= num;
+			profile.company.moneySpent += cost;
+			profile.company.money -= cost;
 			profile.boats[id].ready = BoatAvailability.ready;
 			profile.boats[id].damage = 0f;
 			GUIMessages.Message_Display(string.Format(Localization.GetLocString("msg_boat_repaired"), profile.boats[id].name));
@@ -130,11 +130,11 @@ public class AdminBoats : GUIBrick
 
 	private void wnd_Boat(int id)
 	{
-		GUILayout.BeginVertical(styles.BoatsContainer, new GUILayoutOption[0]);
+		GUILayout.BeginVertical(styles.BoatsContainer);
 		if (editActive == id)
 		{
 			GUI.SetNextControlName("input");
-			inputName = GUILayout.TextField(inputName, 10, styles.BoatsTitleInput, new GUILayoutOption[0]);
+			inputName = GUILayout.TextField(inputName, 10, styles.BoatsTitleInput);
 			GUI.FocusControl("input");
 			if (Event.current.Equals(Event.KeyboardEvent("[enter]")) || Event.current.Equals(Event.KeyboardEvent("return")))
 			{
@@ -148,76 +148,76 @@ public class AdminBoats : GUIBrick
 		}
 		else
 		{
-			GUILayout.Label(profile.boats[id].name, styles.BoatsTitle, new GUILayoutOption[0]);
+			GUILayout.Label(profile.boats[id].name, styles.BoatsTitle);
 		}
 		GUILayout.Space(4f);
 		if (id < 2)
 		{
-			GUILayout.Box(texBoats[id], styles.BoatBoxSmall, new GUILayoutOption[0]);
+			GUILayout.Box(texBoats[id], styles.BoatBoxSmall);
 		}
 		else
 		{
-			GUILayout.Box(texBoats[id], styles.BoatBoxBig, new GUILayoutOption[0]);
+			GUILayout.Box(texBoats[id], styles.BoatBoxBig);
 		}
 		GUILayout.Space(12f);
 		if (profile.boats[id].ready == BoatAvailability.notForSale)
 		{
-			GUILayout.Label(Localization.GetLocString("admin_boats_notowned"), styles.BoatsInfoCenter, new GUILayoutOption[0]);
-			GUILayout.Label(Localization.GetLocString("admin_boats_price"), styles.BoatsInfo, new GUILayoutOption[0]);
-			GUILayout.Label(Localization.GetCurrency(profile.boats[id].price), styles.BoatsInfoRight, new GUILayoutOption[0]);
+			GUILayout.Label(Localization.GetLocString("admin_boats_notowned"), styles.BoatsInfoCenter);
+			GUILayout.Label(Localization.GetLocString("admin_boats_price"), styles.BoatsInfo);
+			GUILayout.Label(Localization.GetCurrency(profile.boats[id].price), styles.BoatsInfoRight);
 			GUILayout.FlexibleSpace();
-			if (GUILayout.Button(Localization.GetLocString("admin_boats_buy"), styles.BoatsButton, new GUILayoutOption[0]))
+			if (GUILayout.Button(Localization.GetLocString("admin_boats_buy"), styles.BoatsButton))
 			{
 				StartCoroutine(buyBoat(id));
 			}
 		}
 		else
 		{
-			GUILayout.Label(Localization.GetLocString("admin_boats_owned"), styles.BoatsInfoCenter, new GUILayoutOption[0]);
-			GUILayout.Label(Localization.GetLocString("admin_boats_value"), styles.BoatsInfo, new GUILayoutOption[0]);
-			GUILayout.Label(Localization.GetCurrency(profile.boats[id].price), styles.BoatsInfoRight, new GUILayoutOption[0]);
-			GUILayout.Label(Localization.GetLocString("admin_boats_missions"), styles.BoatsInfo, new GUILayoutOption[0]);
-			GUILayout.Label(profile.boats[id].missions.ToString(), styles.BoatsInfoRight, new GUILayoutOption[0]);
-			GUILayout.Label(Localization.GetLocString("admin_boats_state"), styles.BoatsInfoCaption, new GUILayoutOption[0]);
+			GUILayout.Label(Localization.GetLocString("admin_boats_owned"), styles.BoatsInfoCenter);
+			GUILayout.Label(Localization.GetLocString("admin_boats_value"), styles.BoatsInfo);
+			GUILayout.Label(Localization.GetCurrency(profile.boats[id].price), styles.BoatsInfoRight);
+			GUILayout.Label(Localization.GetLocString("admin_boats_missions"), styles.BoatsInfo);
+			GUILayout.Label(profile.boats[id].missions.ToString(), styles.BoatsInfoRight);
+			GUILayout.Label(Localization.GetLocString("admin_boats_state"), styles.BoatsInfoCaption);
 			if (profile.boats[id].ready == BoatAvailability.sunken)
 			{
-				GUILayout.Label(Localization.GetLocString("admin_boats_sunken"), styles.BoatsInfoCenter, new GUILayoutOption[0]);
-				GUILayout.Label(Localization.GetLocString("admin_boats_damaged"), styles.BoatsInfoCenter, new GUILayoutOption[0]);
+				GUILayout.Label(Localization.GetLocString("admin_boats_sunken"), styles.BoatsInfoCenter);
+				GUILayout.Label(Localization.GetLocString("admin_boats_damaged"), styles.BoatsInfoCenter);
 				GUILayout.FlexibleSpace();
-				if (GUILayout.Button(Localization.GetLocString("admin_boats_lift"), styles.BoatsButton, new GUILayoutOption[0]))
+				if (GUILayout.Button(Localization.GetLocString("admin_boats_lift"), styles.BoatsButton))
 				{
 					StartCoroutine(liftBoat(id));
 				}
 			}
 			else if (profile.boats[id].damage > 0f)
 			{
-				GUILayout.Label(Localization.GetLocString("admin_boats_damaged"), styles.BoatsInfoCenter, new GUILayoutOption[0]);
+				GUILayout.Label(Localization.GetLocString("admin_boats_damaged"), styles.BoatsInfoCenter);
 				if (profile.boats[id].damage < 100f)
 				{
-					GUILayout.Label(string.Format(Localization.GetLocString("admin_boats_damage"), (int)(profile.boats[id].damage * 100f)), styles.getDamageStyle(profile.boats[id].damage), new GUILayoutOption[0]);
+					GUILayout.Label(string.Format(Localization.GetLocString("admin_boats_damage"), (int)(profile.boats[id].damage * 100f)), styles.getDamageStyle(profile.boats[id].damage));
 				}
 				else
 				{
-					GUILayout.Label(Localization.GetLocString("admin_boats_damagetotal"), styles.getDamageStyle(profile.boats[id].damage), new GUILayoutOption[0]);
+					GUILayout.Label(Localization.GetLocString("admin_boats_damagetotal"), styles.getDamageStyle(profile.boats[id].damage));
 				}
 				GUILayout.FlexibleSpace();
-				if (GUILayout.Button(Localization.GetLocString("admin_boats_repair"), styles.BoatsButton, new GUILayoutOption[0]))
+				if (GUILayout.Button(Localization.GetLocString("admin_boats_repair"), styles.BoatsButton))
 				{
 					StartCoroutine(repairBoat(id));
 				}
 			}
 			else
 			{
-				GUILayout.Label(Localization.GetLocString("admin_boats_ready"), styles.BoatsInfoCenter, new GUILayoutOption[0]);
+				GUILayout.Label(Localization.GetLocString("admin_boats_ready"), styles.BoatsInfoCenter);
 				GUILayout.FlexibleSpace();
-				if (editActive < 0f)
+				if (editActive < 0)
 				{
-					if (GUILayout.Button(Localization.GetLocString("admin_boats_rename"), styles.BoatsButton, new GUILayoutOption[0]))
+					if (GUILayout.Button(Localization.GetLocString("admin_boats_rename"), styles.BoatsButton))
 					{
 						StartCoroutine(editBoat(id));
 					}
 				}
-				else if (editActive == id && GUILayout.Button(Localization.GetLocString("default_okay"), styles.BoatsButton, new GUILayoutOption[0]))
+				else if (editActive == id && GUILayout.Button(Localization.GetLocString("default_okay"), styles.BoatsButton))
 				{
 					editActive = -1;
 				}
@@ -228,10 +228,10 @@ public class AdminBoats : GUIBrick
 
 	private void wnd_Admin(int windowID)
 	{
-		GUILayout.BeginVertical(new GUILayoutOption[0]);
+		GUILayout.BeginVertical();
 		GUILayout.Space(44f);
-		GUILayout.Label(Localization.GetLocString("admin_boats"), styleScreenTitle, new GUILayoutOption[0]);
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.Label(Localization.GetLocString("admin_boats"), styleScreenTitle);
+		GUILayout.BeginHorizontal();
 		wnd_Boat(0);
 		wnd_Boat(1);
 		wnd_Boat(2);
@@ -260,8 +260,8 @@ public class AdminBoats : GUIBrick
 		GUI.skin = main_skin;
 		GUI.depth = layer;
 		GUI.color = gui_color;
-		position.x = (float)(Screen.width / 2 - 500);
-		position.y = (float)(Screen.height / 2 - 300);
+		position.x = Screen.width / 2 - 500;
+		position.y = Screen.height / 2 - 300;
 		GUI.Window(mywindowID, position, wnd_Admin, "", styleWindow);
 	}
 
