@@ -195,11 +195,9 @@ private int mywindowID;
             {
                 GUILayout.Label(String.Format(Localization.GetLocString("admin_crew_exp"), (profile.crew[id].experience-1)), styles.CrewInfo);
                 GUILayout.Label("", styles.CrewInfo);
-                Color c = new Color(1, 1, 1, 0.5f);
-                GUI.color = c;
+                GUI.color = new Color(1, 1, 1, 0.5f);
                 GUILayout.Box(texCrew[profile.crew[id].faceID], styles.CrewImage);
-                Color d = new Color(1,1,1,1);
-                GUI.color = d;
+                GUI.color = new Color(1,1,1,1);
                 
                 GUILayout.FlexibleSpace();
                 if (!functionActive && GUILayout.Button(Localization.GetLocString("admin_crew_hire"), styles.CrewButton))

@@ -15,8 +15,8 @@ public class CameraControl : MonoBehaviour {
 	public float minimum_Y = -60F;
 	public float maximum_Y = 60F;
 	
-	public CameraState inState = new CameraState();
-	CameraState lastState = new CameraState();
+	public CameraState inState = CameraState.debug;
+	CameraState lastState = CameraState.debug;
 	
     public Camera skyCam;
     public Camera mainCam;

@@ -153,7 +153,6 @@ public class LevelManager : MonoBehaviour
                 
 				for (int i = 0; i < traps.transform.childCount; i++)
                 {
-                    trapWaypoints[i] = new Vector3();
                     trapWaypoints[i] = traps.transform.GetChild(i).position;
 					trapWaypoints[i].y = LevelManager.OceanWaterY;
 				}
@@ -168,7 +167,7 @@ public class LevelManager : MonoBehaviour
                 // and save them to fishTraps 
 				fishTraps = _traps.ToArray(); 
                 // and send to mission
-				StateControl.currentMission.targetAmount= fishTraps.Length;; 
+				StateControl.currentMission.targetAmount= fishTraps.Length; 
 				StateControl.currentMissionTargetAmount= fishTraps.Length;
             }
             // (center,center,center,center) spawn for large traps as thick fishplace
@@ -183,7 +182,6 @@ public class LevelManager : MonoBehaviour
                 Vector3[] trapWaypoints = new Vector3[trapLocation.transform.childCount];
 				for (int i = 0; i < trapLocation.transform.childCount; i++)
                 {
-                    trapWaypoints[i] = new Vector3();
 					trapWaypoints[i] = trapLocation.transform.GetChild(i).position;
 				}
 				

@@ -374,10 +374,8 @@ public class PlayerBoat : MonoBehaviour {
 			{
 				GUIMessages.Message_Display(msg_light_fog_off.text);
 			}
-            LensFlare[] array = this.BoatControl.fogLights;
-			for(int i = 0, c = array.Length; i < c; i++)
+			foreach(LensFlare lensFlare in this.BoatControl.fogLights)
 			{
-                LensFlare lensFlare = array[i];
                 lensFlare.enabled = this.BoatControl.lightFogOn;
 			}
 		}				
@@ -423,10 +421,8 @@ public class PlayerBoat : MonoBehaviour {
             yield return this.Captain.StartCoroutine(this.Captain.Animation_SetAction("gearright"));
             AudioSource.PlayClipAtPoint(this.sounds.Horn[(int)this.model-1], this.Camera.transform.position, 1f);
            
-            LensFlare[] array = this.BoatControl.fogLights;
-            for (int i = 0, c = array.Length; i < c; i++)
+            foreach (LensFlare lensFlare in this.BoatControl.fogLights)
             {
-                LensFlare lensFlare = array[i];
                 lensFlare.enabled = this.BoatControl.lightFogOn;
             }
         }
@@ -829,7 +825,7 @@ public class PlayerBoat : MonoBehaviour {
 			boatStuck = this.Physic.boatStuck;
 			if(this.Physic.needSound > 0 && !this.hasSound)
 			{							
-                base.StartCoroutine(this.Sound());
+                StartCoroutine(this.Sound());
 			}
 		}
 		if(boatSunk && this.crewOnBoard)
@@ -853,8 +849,8 @@ public class PlayerBoat : MonoBehaviour {
 		}
 		if(this.hasSideNets)
 		{
-			SideNetsFilled[left] = Mathf.Min(this.SideNets[left].catcher.filled, (float)this.SideNetsCapacity[left]);
-			SideNetsFilled[right] = Mathf.Min(this.SideNets[right].catcher.filled, (float)this.SideNetsCapacity[right]);
+			SideNetsFilled[left] = Mathf.Min(this.SideNets[left].catcher.filled, this.SideNetsCapacity[left]);
+			SideNetsFilled[right] = Mathf.Min(this.SideNets[right].catcher.filled, this.SideNetsCapacity[right]);
 			
 			CatchersFilled = (int)(SideNetsFilled[left] + SideNetsFilled[right]);
 		}
@@ -922,11 +918,11 @@ public class PlayerBoat : MonoBehaviour {
 		}
 		else
 		{
-			if((bool)PivotArmSound_rotate)
+			if(PivotArmSound_rotate)
 			{
 				PivotArmSound_rotate.active = false;
 			}
-			if((bool)PivotArmSound_rope)
+			if(PivotArmSound_rope)
 			{
 				PivotArmSound_rope.active = false;
 			}

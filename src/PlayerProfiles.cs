@@ -72,8 +72,7 @@ public class PlayerProfiles : MonoBehaviour{
 		bool result = true;
 		string xmlFile = profilesPath;
 		XmlSerializer mySerializer = new XmlSerializer(typeof(PlayerProfile[]));
-		FileStream myFileStream = null;
-		myFileStream = new FileStream(xmlFile, FileMode.Open);
+		FileStream myFileStream = new FileStream(xmlFile, FileMode.Open);
 		
 		XmlTextReader myXmlReader = new XmlTextReader(myFileStream);
 		myXmlReader.XmlResolver = null;

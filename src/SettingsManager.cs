@@ -71,8 +71,7 @@ public class  SettingsManager : MonoBehaviour{
 	public static void LoadSettings(){
 		string xmlFile = settingsPath;
 		XmlSerializer mySerializer = new XmlSerializer(typeof(Settings));
-		FileStream myFileStream = null;
-		myFileStream = new FileStream(xmlFile, FileMode.Open);
+		FileStream myFileStream = new FileStream(xmlFile, FileMode.Open);
 		
 		XmlTextReader myXmlReader = new XmlTextReader(myFileStream);
 		myXmlReader.XmlResolver = null;
@@ -94,7 +93,7 @@ public class  SettingsManager : MonoBehaviour{
 	}
 	
 	public static void WakeUp(){
-		string t = Application.dataPath.ToString();
+		string t = Application.dataPath;
 		
 		if(!Application.isEditor){
 			exePath = t.Remove(t.LastIndexOf("/"));

@@ -191,9 +191,9 @@ public class StateControl : MonoBehaviour {
 				currentProfile.company.fishCaught[(int)currentMission.catchWhat3 - 1]	+= currentMissionCatchNumbers[2];					// third type is empty ... theres no such thing as other mission types left!
 
 				float[] fishEarnings	= new float[3];								// sum up income of the tubs combined to one
-				fishEarnings[0]			= (float)currentMissionCatchNumbers[0] * currentProfile.company.fishMarketCurrent[(int)currentMission.catchWhat1 - 1];
-				fishEarnings[1]			= (float)currentMissionCatchNumbers[1] * currentProfile.company.fishMarketCurrent[(int)currentMission.catchWhat2 - 1];	// also called scrap income
-				fishEarnings[2]			= (float)currentMissionCatchNumbers[2] * currentProfile.company.fishMarketCurrent[(int)currentMission.catchWhat3 - 1];
+				fishEarnings[0]			= currentMissionCatchNumbers[0] * currentProfile.company.fishMarketCurrent[(int)currentMission.catchWhat1 - 1];
+				fishEarnings[1]			= currentMissionCatchNumbers[1] * currentProfile.company.fishMarketCurrent[(int)currentMission.catchWhat2 - 1];	// also called scrap income
+				fishEarnings[2]			= currentMissionCatchNumbers[2] * currentProfile.company.fishMarketCurrent[(int)currentMission.catchWhat3 - 1];
 
 				string[] fishNames		= new string[3];							// store fish names for business AND tub display
 				fishNames[0]			= Localization.GetLocString(currentMission.catchWhat1.ToString());

@@ -45,8 +45,7 @@ public class WaterSpume : MonoBehaviour
 		count += (i - count > Random.value) ? 1 : 0;
 
 		while (count>0) {
-			Vector3 velo = new Vector3();
-			velo = Random.insideUnitSphere;
+			Vector3 velo = Random.insideUnitSphere;
 			velo.y = 0;
 			
 			foam [index].pos = pos + Vector3.Scale (velo, ext);
