@@ -229,13 +229,13 @@ public class Environment : MonoBehaviour
 		goSunPixel.transform.localRotation = goSunVertex.transform.localRotation;
 		
 		// helper for day night
-		dayNight = Mathf.Cos(0.017453292F * sunOrbitPan) * -1.0f;
+		dayNight = Mathf.Cos(Mathf.Deg2Rad * sunOrbitPan) * -1.0f;
 		
 		// OLD: Sky_Ambient.
 		sky_ambient_factor = 1.0f -(((dayNight+1) / 2.0f));
 		
 		// Dawning Progress Factor.
-		dayDawningProgress = Mathf.Pow(Mathf.Abs(Mathf.Sin(0.017453292F * sunOrbitPan)), 10);
+		dayDawningProgress = Mathf.Pow(Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * sunOrbitPan)), 10);
 		dayNightActive = (dayDawningProgress < 0.35f && currentMainSkyType == SkyType.night);
 			
 		if (sunOrbitPan > 270.0f)

@@ -160,8 +160,8 @@ public class PlayerBoat : MonoBehaviour {
 		private float armsRopeClearDistance = 0.725f;
 		public bool hasBackAnchor { get { return this.BackAnchor != null; } }
 		public bool hasPivotarms { get { return this.Pivotarm.Length > 0; } }
-		public bool SideNetsFull_left { get { return this.SideNetsFilled[0] >= this.SideNetsCapacity[0]; } }
-		public bool SideNetsFull_right { get { return this.SideNetsFilled[1] >= this.SideNetsCapacity[1]; } }
+		public bool SideNetsFull_left { get { return this.SideNetsFilled[left] >= this.SideNetsCapacity[left]; } }
+		public bool SideNetsFull_right { get { return this.SideNetsFilled[right] >= this.SideNetsCapacity[right]; } }
 		public bool hasSecondHangarDoor { get { return this.HangarDoors.Length > 1 && this.HangarDoors[1] != null; } }
 		void SetupAnimationPivotarm_Auto(int side) {
 	        GameObject boatReference = this.Pivotarm[side];
@@ -224,9 +224,9 @@ public class PlayerBoat : MonoBehaviour {
 		public IEnumerator AutoSwitchArm(int side, int direction)
 		{
 			string animToPlay;
-			if(side == 0)
+			if(side == left)
 			{
-				if(direction == 2)
+				if(direction == armOut)
 				{
 					animToPlay = leftOut;
 				}
@@ -237,7 +237,7 @@ public class PlayerBoat : MonoBehaviour {
 			}
 			else
 			{
-				if(direction  == 2)
+				if(direction  == armOut)
 				{
 					animToPlay = rightOut; 
 				}
@@ -248,7 +248,7 @@ public class PlayerBoat : MonoBehaviour {
 			}
             this.Pivotarm[side].animation.Play(animToPlay);
 			yield return new WaitForSeconds(this.Pivotarm[side].animation[animToPlay].length * 5.0f);
-			this.PivotarmOut[side] = direction == 2;
+			this.PivotarmOut[side] = direction == armOut;
 		}				
 		public IEnumerator AutoLowerArm(int side)
 		{
@@ -635,8 +635,8 @@ public class PlayerBoat : MonoBehaviour {
 			PivotArmSound_rotate.transform.localPosition = Vector3.zero;
 			PivotArmSound_rotate.active = false;
 			
-			this.SideNets[0].script.StartAnimation(this.SideType == EquipmentType.largeNet || this.model == BoatModel.Boat03_Large);
-			this.SideNets[1].script.StartAnimation(this.SideType == EquipmentType.largeNet || this.model == BoatModel.Boat03_Large);
+			this.SideNets[left].script.StartAnimation(this.SideType == EquipmentType.largeNet || this.model == BoatModel.Boat03_Large);
+			this.SideNets[right].script.StartAnimation(this.SideType == EquipmentType.largeNet || this.model == BoatModel.Boat03_Large);
 		}
 		else if(this.BackType != EquipmentType.none)
 		{
@@ -934,7 +934,7 @@ public class PlayerBoat : MonoBehaviour {
 		
 		float axis = 0.0f;
 			axis = InputInterface.get_control_pressed_int(ControlKey.steerLeft) - InputInterface.get_control_pressed_int(ControlKey.steerRight);
-			if(this.activeManualControl == 1)
+			if(this.activeManualControl == right)
 			{
 				axis *= -1;
 			}

@@ -407,10 +407,10 @@ public class StateControl : MonoBehaviour {
 					}
 
 					if(InputInterface.get_control_down(ControlKey.actionPivotarmsLeft)){
-						instance.currentPlayer.SetManualControl(0);
+						instance.currentPlayer.SetManualControl(PlayerBoat.left);
 					}
 					if(InputInterface.get_control_down(ControlKey.actionPivotarmsRight)){
-						instance.currentPlayer.SetManualControl(1);
+						instance.currentPlayer.SetManualControl(PlayerBoat.right);
 					}
 
 					if(InputInterface.get_control_down(ControlKey.actionHorn)){
