@@ -64,7 +64,7 @@ public class AdminMessage : GUIBrick
     }
 
 
-    void wnd_Ingame_End(int windowID)
+    void wnd_Admin_Message(int windowID)
     {
         
         GUILayout.BeginVertical();
@@ -108,7 +108,7 @@ public class AdminMessage : GUIBrick
         GUI.depth = -32;
         position.x = Screen.width / 2 - 192;
         position.y = Screen.height / 2 - 128;
-        GUI.Window(mywindowID, position, wnd_Ingame_End, "", style_window);
+        GUI.Window(mywindowID, position, wnd_Admin_Message, "", style_window);
         GUI.BringWindowToFront(mywindowID);
 
 

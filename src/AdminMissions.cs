@@ -246,15 +246,15 @@ public class AdminMissions : GUIBrick
 		}
 		else
 		{
-			int m_testvar = 0;
+			int crewCounted = 0;
 			for(int i = 0; i < profile.crew.Length; i++)
 			{
 				if(profile.crew[i].hiredForDays > 0)
 				{
 					profile.crew[i].hiredForDays ++;
-					m_testvar ++;
+					crewCounted ++;
 				}
-				if(m_testvar >= myCrew)break;
+				if(crewCounted >= myCrew)break;
 			}
 		}
 		

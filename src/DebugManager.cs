@@ -28,8 +28,8 @@ public class DebugManager : MonoBehaviour
 		while(!SettingsManager.ready)
 			yield return 1;
 			
-		string content = SettingsManager.exePath + "/debug.enabled";
-		if (File.Exists(content))
+		string path = SettingsManager.exePath + "/debug.enabled";
+		if (File.Exists(path))
 			isEnabled = true; else isEnabled = false;
 			
 		executed = true;

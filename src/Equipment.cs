@@ -25,10 +25,10 @@ public class Equipment : MonoBehaviour
 		if (type == EquipmentType.groundLine || type == EquipmentType.surfaceLine)
 		{
 			// get from all I guess
-			int blubb = 0;
+			int capacity = 0;
 			for(int i = 0; i < catchers.Length; i++)
-				blubb += catchers[i].capacity;
-			return blubb;
+				capacity += catchers[i].capacity;
+			return capacity;
 		}
 		else
 		return catcher.capacity;
@@ -39,10 +39,10 @@ public class Equipment : MonoBehaviour
 		if (type == EquipmentType.groundLine || type == EquipmentType.surfaceLine)
 		{
 			// get from all I guess
-			float blubb = 0;
+			float filled = 0;
 			for(int i = 0; i < catchers.Length; i++)
-				blubb += catchers[i].filled;
-			return (int)blubb;
+				filled += catchers[i].filled;
+			return (int)filled;
 		}
 		else
 		return (int)catcher.filled;

@@ -451,7 +451,7 @@ public class MenuIngameEnd : GUIBrick
 //
 // Menu - Game - Exit Game
 //
-[AddComponentMenu("Fischkutter/GUI/Menu Ingame Exit Mission")]
+[AddComponentMenu("Fischkutter/GUI/Menu Ingame Exit Game")]
 public class MenuIngameExitGame : GUIBrick
 {
 	//

@@ -7,13 +7,13 @@ public class GUILoading : GUIBrick
 
 	public Texture2D texture;
 	
-	string strings;
+	string loadingText;
 	Rect position;
 	Rect position2;	
 	
 	void Start ()
 	{
-		strings = Localization.GetLocString("loading");
+		loadingText = Localization.GetLocString("loading");
 		position = new Rect(0, 0, 512, 64);
 	}
 	
@@ -34,6 +34,6 @@ public class GUILoading : GUIBrick
 		GUI.depth = layer-1;
 		position.x = Screen.width /2 - 256;
 		position.y = Screen.height / 2 - 32;
-		GUI.Label(position, strings, style_caption);
+		GUI.Label(position, loadingText, style_caption);
 	}
 }

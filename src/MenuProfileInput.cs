@@ -94,16 +94,16 @@ public class MenuProfileInput : GUIBrick
 			return false;
 		}
 		// Buchstaben erlaubt?
-		bool password_error = false;
+		bool chars_error = false;
 		for (var i = 0; i < ReleaseConfiguration.loc_dontallowinputchars.Length; i++)
 		{
 			if (content.Contains(ReleaseConfiguration.loc_dontallowinputchars[i]))
 			{
-				password_error = true;
+				chars_error = true;
 				break;
 			}
 		}
-		if (password_error)
+		if (chars_error)
 		{
 			string new_content = content;
 			for (var i = 0; i < ReleaseConfiguration.loc_dontallowinputchars.Length; i++)
@@ -114,7 +114,7 @@ public class MenuProfileInput : GUIBrick
 			error = 2;
 			content = new_content;
 		}
-		return !password_error;
+		return !chars_error;
 	}
 
 	private void OnGUI()

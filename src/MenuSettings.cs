@@ -78,7 +78,7 @@ public class MenuSettings : GUIBrick
 	}
 
 	// Fenster
-	private void wnd_Menu_Main(int windowID)
+	private void wnd_Menu_Settings(int windowID)
 	{
 		GUILayout.BeginVertical();
 			GUILayout.Space(36);
@@ -112,7 +112,7 @@ public class MenuSettings : GUIBrick
 				// Viewdistance
 				wndViewDistance();
 				wndWaterMode();
-				wndSound();
+				wndShadow();
 				GUILayout.EndVertical();
 				
 				GUILayout.BeginVertical();
@@ -146,7 +146,7 @@ public class MenuSettings : GUIBrick
 		if (GUI.changed) GUIInterface.SndClick();
 	}
 	
-	private void wndSound()
+	private void wndShadow()
 	{
 		GUILayout.BeginVertical(styleBox);
 			// Schatten
@@ -316,6 +316,6 @@ public class MenuSettings : GUIBrick
 		// Fenster
 		position.x = Screen.width / 2 - 400;
 		position.y = Screen.height / 2 - 300;
-		position = GUILayout.Window(mywindowID, position, wnd_Menu_Main, strings[0], style_window);
+		position = GUILayout.Window(mywindowID, position, wnd_Menu_Settings, strings[0], style_window);
 	}
 }

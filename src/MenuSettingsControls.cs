@@ -35,7 +35,7 @@ public class MenuSettingsControls : GUIBrick
 	}
 	
 	// Fenster
-	private void wnd_Menu_Main(int windowID)
+	private void wnd_Menu_Controls(int windowID)
 	{
 		GUILayout.BeginVertical();
 			GUILayout.Space(36);
@@ -138,6 +138,6 @@ public class MenuSettingsControls : GUIBrick
 		// Fenster
 		position.x = Screen.width / 2 - 250;
 		position.y = Screen.height / 2 - 300;
-		position = GUILayout.Window(mywindowID, position, wnd_Menu_Main, strings[0], style_window);
+		position = GUILayout.Window(mywindowID, position, wnd_Menu_Controls, strings[0], style_window);
 	}
 }
