@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// jobs 7-12 (the company office) through the program, and the rules they rest on
+// the company office (statistics, missions, boats, crew, market, leaving) through the program, and the rules they rest on
 public class AdminTests
 {
 	static readonly string[] NewAnna = { "key Space", "click Play", "click - empty slot -", "type Anna", "click Found company", "click Anna", "click Continue" };

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// jobs 13-15 (mission start, at sea, fishing and mission end) through the program, and the rules they rest on
+// mission start, at sea, fishing and mission end through the program, and the rules they rest on
 public class InGameTests
 {
 	static readonly string[] Anna = { "key Space", "click Play", "click Anna", "click Continue", "click Missions", "click All fishing grounds" };

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// jobs 2-6 through the program, and the rules they rest on
+// exit, profiles, settings and controls through the program, and the rules they rest on
 public class MenuTests
 {
 	static readonly string[] NewAnna = { "key Space", "click Play", "click - empty slot -", "type Anna", "click Found company" };
