@@ -89,7 +89,7 @@ public class InGameTests
 		foreach (string kind in orders.Keys)
 		{
 			string screen = screens[n++];
-			Assert.Matches(@"===  ===\n  \d\d:\d\d\n  0.0\n  kn\nDamage: 0%", screen);
+			Assert.Matches(@"===  ===\n  \d\d:\d\d\n  0.0\n  m/s\nDamage: 0%", screen);
 			Assert.Contains("(hud_map_camera)", screen);
 			Assert.Contains("[1] Cast off!", screen);
 			Assert.Contains("Cast off! Good fishing.", screen);
@@ -108,7 +108,7 @@ public class InGameTests
 			"key Alpha2", "key Alpha3", "key Alpha4", "key Alpha5", "key Alpha6", "key Alpha1", "key M", "key Space", "key Alpha7", "key H",
 			"key L", "wait 1.5", "key K", "wait 1.5", "key J", "wait 1.5", "key G", "wait 1.5", "key X", "key R", "hold LeftArrow 1.5", "hold DownArrow 1.5",
 			"key R", "key T", "key T", "key Escape", "wait 2", "click Continue", "hold DownArrow 2", "wait 10")));
-		Assert.Matches(@"\n  [1-9]\.\d\n  kn", After(output, "wait 2")[1]);
+		Assert.Matches(@"\n  [1-9]\.\d\n  m/s", After(output, "wait 2")[1]);
 		string[] cameras = { "first person", "wheelhouse", "follow", "from above", "from behind", "outside" };
 		for (int i = 0; i < 6; i++) Assert.Contains("Camera: " + cameras[i], After(output, "key Alpha" + (i == 5 ? 1 : i + 2))[0]);
 		Assert.DoesNotContain("(hud_map_camera)", After(output, "key M")[0]);
